@@ -34,19 +34,16 @@ public class ApplicationController : MonoBehaviour {
 	void Start(){
 		
 		// GetInt returns 0 for a missing key, so this wipes every saved pref once, on the first
-		// launch only.
+		// launch only, and turns the three settings on; later starts keep the player's choice.
 		if(PlayerPrefs.GetInt("firstTime") == 0){
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetInt("firstTime",1);
+			SetAudio(true);
+			SetQuality(true);
+			SetMusic(true);
 			PlayerPrefs.Save();
 			
 		}
-		
-		// This runs on every start, so these three settings are stored as on whatever was saved
-		// before.
-		SetAudio(true);
-		SetQuality(true);
-		SetMusic(true);
 		
 		Time.timeScale = 1;
 

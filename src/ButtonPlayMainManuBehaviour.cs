@@ -8,6 +8,7 @@ public class ButtonPlayMainManuBehaviour : MonoBehaviour {
 	public Texture buttonUp, buttonDown;
 	public string loadSceneName;
 	public AudioClip soundPress;
+	public string urlPolicy = "http://studio.example/games/privacy.html";
 	
 	// Use this for initialization
 	void Start () {
@@ -20,6 +21,26 @@ public class ButtonPlayMainManuBehaviour : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
+	}
+	
+	void OnEnable () {
+		EtceteraAndroidManager.alertButtonClickedEvent += OnAlertButtonClicked;
+	}
+	
+	void OnDisable () {
+		EtceteraAndroidManager.alertButtonClickedEvent -= OnAlertButtonClicked;
+	}
+	
+	// The consent alert's answer: agreeing stores "Policy" and plays, the other button opens the policy.
+	private void OnAlertButtonClicked(string button)
+	{
+		if (button == "Li e Concordo") {
+			PlayerPrefs.SetInt("Policy", 1);
+			LoadScene();
+		}
+		else if (button == "Ler política") {
+			Application.OpenURL(urlPolicy);
+		}
 	}
 	
 	private void OnStateChanged(object sender, GestureStateChangeEventArgs e)

@@ -157,6 +157,12 @@ namespace UnityEngine
 			later.Add(answer);
 		}
 
+		/// <summary>The live objects at the top of the hierarchy, active or not.</summary>
+		public static GameObject[] Roots()
+		{
+			return LiveObjects().FindAll(go => go.transform.parent == null).ToArray();
+		}
+
 		internal static void Register(GameObject go)
 		{
 			objects.Add(go);

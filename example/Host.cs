@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using UnityEngine;
+using TouchScript.Gestures;
+using Prime31;
+
+/// <summary>
+/// The host's side of the device: starts the server stand-in, launches the game on a prefs file,
+/// and gives the player's fingers (taps, alert buttons).
+/// </summary>
+public static class Host
+{
+	public static StudioServer server;
+
+	/// <summary>A launch of the game: the engine starts over and loads MainMenu.</summary>
+	public static void Launch(string prefsPath)
+	{
+		if (server == null)
+		{
+			server = new StudioServer();
+			Environment.SetEnvironmentVariable("WWW_REDIRECT", server.address);
+		}
+		EngineHost.Launch(prefsPath);
+		Scenes.RegisterAll();
+		Application.LoadLevel("MainMenu");
+	}
+
+	/// <summary>A new device: no saved prefs, no Facebook session, nothing shown yet.</summary>
+	public static void NewDevice(string prefsPath)
+	{
+		if (File.Exists(prefsPath)) File.Delete(prefsPath);
+		FacebookAndroid.Reset();
+		Facebook.instance.users.Clear();
+		Facebook.instance.scores.Clear();
+		EtceteraAndroid.shown.Clear();
+		EtceteraAndroid.alertButtons.Clear();
+		FlurryAndroid.logged.Clear();
+		ChartboostAndroid.calls.Clear();
+		AarkiAndroid.balances.Clear();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Launch(prefsPath);
+	}
+
+	public static GameObject Find(string name)
+	{
+		foreach (Transform t in AllRoots())
+		{
+			GameObject found = Find(t, name);
+			if (found != null) return found;
+		}
+		return null;
+	}
+
+	private static GameObject Find(Transform t, string name)
+	{
+		if (t.gameObject.name == name) return t.gameObject;
+		foreach (Transform child in t)
+		{
+			GameObject found = Find(child, name);
+			if (found != null) return found;
+		}
+		return null;
+	}
+
+	private static Transform[] AllRoots()
+	{
+		return Array.ConvertAll(EngineHost.Roots(), go => go.transform);
+	}
+
+	/// <summary>A finger down and up on the named object's gesture.</summary>
+	public static void Tap(string name)
+	{
+		Find(name).GetComponent<Gesture>().Tap();
+	}
+
+	public static T Get<T>(string name)
+	{
+		return Find(name).GetComponent<T>();
+	}
+}

@@ -1,0 +1,488 @@
+using System.Collections.Generic;
+using UnityEngine;
+using TouchScript.Gestures;
+
+/// <summary>
+/// The scenes the engine would load, built in code: each builder makes the objects with the
+/// components and fields that the game's scripts look up.
+/// </summary>
+public static class Scenes
+{
+	public static void RegisterAll()
+	{
+		EngineHost.RegisterScene("MainMenu", MainMenu);
+		EngineHost.RegisterScene("GameScene", GameScene);
+		EngineHost.RegisterScene("NewHighscore", NewHighscore);
+		EngineHost.RegisterScene("End_Game_Uga", EndGame);
+	}
+
+	public static GameObject Make(string name, GameObject parent = null, string tag = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		if (tag != null) go.tag = tag;
+		return go;
+	}
+
+	public static GameObject Make(string name, GameObject parent, float x, float y, float z)
+	{
+		GameObject go = Make(name, parent);
+		go.transform.localPosition = new Vector3(x, y, z);
+		return go;
+	}
+
+	public static T Add<T>(string name, GameObject parent = null, string tag = null) where T : Component, new()
+	{
+		return Make(name, parent, tag).AddComponent<T>();
+	}
+
+	public static TextMesh Text(string name, GameObject parent)
+	{
+		GameObject go = Make(name, parent);
+		go.AddComponent<MeshRenderer>();
+		return go.AddComponent<TextMesh>();
+	}
+
+	public static Collider Box(GameObject go, float x, float y, float z, bool trigger)
+	{
+		Collider c = go.AddComponent<Collider>();
+		c.size = new Vector3(x, y, z);
+		c.isTrigger = trigger;
+		return c;
+	}
+
+	/// <summary>A button's visuals: a logo with a renderer and two textures.</summary>
+	public static GameObject Logo(GameObject button)
+	{
+		GameObject logo = Make("logo", button);
+		logo.AddComponent<MeshRenderer>();
+		return logo;
+	}
+
+	public static Texture2D Blank()
+	{
+		return new Texture2D(4, 4);
+	}
+
+	// ------------------------------------------------------------------ MainMenu
+
+	public static void MainMenu()
+	{
+		PlatformManager platform = Add<PlatformManager>("PlatformManager");
+		platform.selectedCategory = Category.GamesAndroid;
+		platform.bundleApplication = "com.studio.runner";
+
+		ApplicationController app = Add<ApplicationController>("ApplicationController");
+		app.minTimeToOpenEgg = 1;
+		app.maxTimeToOpenEgg = 3;
+
+		Add<PlayerPrefsBehaviour>("PlayerPrefs");
+
+		FacebookController fb = Add<FacebookController>("FacebookController");
+		fb.faceNotFound = Blank();
+
+		GameObject play = Make("PlayButton");
+		play.AddComponent<TapGesture>();
+		ButtonPlayMainManuBehaviour button = play.AddComponent<ButtonPlayMainManuBehaviour>();
+		button.logo = Logo(play);
+		button.buttonUp = Blank();
+		button.buttonDown = Blank();
+		button.loadSceneName = "GameScene";
+		button.soundPress = new AudioClip();
+	}
+
+	// ------------------------------------------------------------------ GameScene
+
+	public const float RightLimit = 5f;
+	public const float LeftLimit = -5f;
+
+	public static void GameScene()
+	{
+		GameObject controlObject = Make("GameControl", null, "GameControl");
+		controlObject.AddComponent<TouchScript.TouchManager>();
+		PlayMakerFSM controlFsm = controlObject.AddComponent<PlayMakerFSM>();
+		controlFsm.Fsm.Start();
+		GameControl control = controlObject.AddComponent<GameControl>();
+
+		PlayerBehaviour player = Player();
+		AudioGameManager audio = Audio();
+		GameObject hudCamera = Hud(control, player);
+		GameObject camera = Camera(control);
+		Track(control);
+		Sky(control);
+
+		control.speed_multiplier = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+		control.dificulty_curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+		control.gameStartSpeed = 20;
+		control.gameMaxSpeed = 40;
+		control.minutesToGetMaxSpeed = 2;
+		control.material_curved_shader = new Material[] { new Material() };
+		control.shader_curve = new Vector4(0, -0.002f, 0, 0);
+		control.use_shader_curve = true;
+		control.secondsPerPoints = 0.1f;
+		control.secondsToCanChangeCurve = 3;
+		control.changeCurveVelocity = 2;
+		control.SpeedupPower = 10;
+		control.kiteHigh = 6;
+		control.powerUpPoints = 50;
+		control.powerUpTimeSteps = new float[] { 5, 7, 9, 11, 13 };
+		control.timeToAppearPowerUp = 10;
+		control.timeToSave = 1;
+		control.boostPower = 20;
+		control.boostMultiplier = 2;
+		control.levelStar = Make("LevelStar", controlObject);
+		control.boostLogo = Make("BoostLogo", hudCamera);
+		control.boostLogo.SetActive(false);
+
+		GameObject kite = Make("Kite", player.gameObject, 0, 2, 0);
+		Make("KiteModel", kite).AddComponent<Animator>();
+		control.kitePrefab = kite;
+
+		CutSceneController cut = Add<CutSceneController>("CutScene");
+		cut.touch = Make("Touch", cut.gameObject);
+		cut.cameraCutScene = camera;
+		cut.hud = hudCamera.GetComponent<HudCameraController>();
+		cut.audio = audio;
+		cut.speed = 8;
+		control.cutSceneController = cut;
+
+		Add<Graphs>("Graphs");
+	}
+
+	/// <summary>Lane and jump graphs of the player, as PlayMaker tables.</summary>
+	private static void LaneGraph(Fsm fsm)
+	{
+		fsm.StartState = "MIDDLE";
+		fsm.AddTransition("MIDDLE", "swipe_right", "GOING_RIGHT");
+		fsm.AddTransition("GOING_RIGHT", "check", "RIGHT");
+		fsm.AddTransition("GOING_RIGHT", "cancel", "MIDDLE");
+		fsm.AddTransition("RIGHT", "swipe_left", "GOING_RM");
+		fsm.AddTransition("GOING_RM", "check", "MIDDLE");
+		fsm.AddTransition("GOING_RM", "cancel", "RIGHT");
+		fsm.AddTransition("MIDDLE", "swipe_left", "GOING_LEFT");
+		fsm.AddTransition("GOING_LEFT", "check", "LEFT");
+		fsm.AddTransition("GOING_LEFT", "cancel", "MIDDLE");
+		fsm.AddTransition("LEFT", "swipe_right", "GOING_LM");
+		fsm.AddTransition("GOING_LM", "check", "MIDDLE");
+		fsm.AddTransition("GOING_LM", "cancel", "LEFT");
+		fsm.Start();
+	}
+
+	private static void JumpGraph(Fsm fsm)
+	{
+		fsm.StartState = "RUNNING";
+		fsm.AddTransition("RUNNING", "swipe_up", "JUMPING");
+		fsm.AddTransition("JUMPING", "fall", "FALLING");
+		fsm.AddTransition("FALLING", "landed", "RUNNING");
+		fsm.AddTransition("JUMPING", "swipe_down", "FORCE_DOWN");
+		fsm.AddTransition("FALLING", "swipe_down", "FORCE_DOWN");
+		fsm.AddTransition("FORCE_DOWN", "landed", "CRAWLING");
+		fsm.AddTransition("RUNNING", "swipe_down", "CRAWLING");
+		fsm.AddTransition("CRAWLING", "stand", "RUNNING");
+		fsm.AddTransition("", "fly", "FLYING");
+		fsm.AddTransition("FLYING", "land", "RUNNING");
+		fsm.AddTransition("", "cancel", "RUNNING");
+		fsm.Start();
+	}
+
+	private static PlayerBehaviour Player()
+	{
+		GameObject go = Make("Player", null, "Player");
+		go.transform.localPosition = new Vector3(0, 0, 0);
+		Box(go, 1, 2, 1, false);
+		go.AddComponent<Rigidbody>();
+		PlayMakerFSM basic = go.AddComponent<PlayMakerFSM>();
+		PlayMakerFSM jump = go.AddComponent<PlayMakerFSM>();
+		LaneGraph(basic.Fsm);
+		JumpGraph(jump.Fsm);
+		PlayerBehaviour player = go.AddComponent<PlayerBehaviour>();
+		player.basicFsm = basic;
+		player.jumpFsm = jump;
+		player.leftLimit = LeftLimit;
+		player.rightLimit = RightLimit;
+		player.maxLife = 3;
+		player.blinkingTime = 2;
+		player.recoverTime = 5;
+		player.starsComboTime = 1;
+		player.enemyDistanceClose = -4;
+		player.enemyDistanceFar = -15;
+		player.enemyDistanceDeath = -3;
+		player.chars = new GameObject[] { Character("CaveMan", go), Character("CaveGirl", go) };
+		player.selectedCharacter = player.chars[0];
+
+		GameObject dino = Make("Dinosaur", go);
+		dino.AddComponent<Animator>();
+		player.selectedEnemy = dino;
+
+		GameObject magnet = Make("Magnet", go, "PlayerCoins");
+		magnet.AddComponent<SphereCollider>().radius = 2;
+		magnet.GetComponent<SphereCollider>().isTrigger = true;
+
+		player.starFx = Effect("StarFx", go);
+		player.damageFx = Effect("DamageFx", go);
+		player.powerUpFx = Effect("PowerUpFx", go);
+		player.smokeFx = Make("SmokeFx", go);
+		player.magnetFx = Make("MagnetFx", go);
+		player.speedFx = Make("SpeedFx", go);
+		player.efeitoGaita = Make("Gaita", go);
+		player.magnetFx.SetActive(false);
+		player.speedFx.SetActive(false);
+		return player;
+	}
+
+	private static GameObject Character(string tag, GameObject player)
+	{
+		GameObject c = Make(tag, player, tag);
+		c.AddComponent<Animator>();
+		c.AddComponent<Animation>();
+		Make("Mesh", c).AddComponent<SkinnedMeshRenderer>();
+		return c;
+	}
+
+	private static Animation Effect(string name, GameObject parent)
+	{
+		GameObject fx = Make(name, parent);
+		fx.AddComponent<MeshRenderer>();
+		return fx.AddComponent<Animation>();
+	}
+
+	private static AudioGameManager Audio()
+	{
+		GameObject go = Make("AudioManager", null, "AudioManager");
+		go.AddComponent<AudioSource>();
+		AudioGameManager audio = go.AddComponent<AudioGameManager>();
+		audio.coinCollect = new AudioClip();
+		audio.yes = new AudioClip();
+		audio.no = new AudioClip();
+		audio.bgMusic = Source("bgMusic", go);
+		audio.bgMusic.loop = true;
+		audio.hit = Source("hit", go);
+		audio.dinoRoar = Source("dinoRoar", go);
+		audio.dinoSteps = Source("dinoSteps", go);
+		audio.specialCoinCollect = Source("specialCoinCollect", go);
+		audio.powerUpCollect = Source("powerUpCollect", go);
+		audio.magnetCollect = Source("magnetCollect", go);
+		audio.pterodactylSoundFX = Source("pterodactyl", go);
+		audio.speedSoundFX = Source("speed", go);
+		audio.screamMan = Source("screamMan", go);
+		audio.screamGirl = Source("screamGirl", go);
+		audio.switchTrack = Source("switchTrack", go);
+		audio.jump = Source("jump", go);
+		audio.crawl = Source("crawl", go);
+		audio.jackpotFx = Source("jackpotFx", go);
+		audio.jackpotSpinning = Source("jackpotSpinning", go);
+		audio.thunder = Source("thunder", go);
+		return audio;
+	}
+
+	private static AudioSource Source(string name, GameObject parent)
+	{
+		AudioSource source = Add<AudioSource>(name, parent);
+		source.clip = new AudioClip();
+		return source;
+	}
+
+	private static PowerUpHud Bar(string name, GameObject parent)
+	{
+		PowerUpHud bar = Add<PowerUpHud>(name, parent);
+		bar.planeMeshBar = Make("Bar", bar.gameObject);
+		return bar;
+	}
+
+	private static GameObject Hud(GameControl control, PlayerBehaviour player)
+	{
+		GameObject go = Make("HudCamera", null, "HudCamera");
+		HudCameraController hud = go.AddComponent<HudCameraController>();
+		hud.powerHud = Make("PowerHud", go);
+		hud.coinsHud = Make("CoinsHud", go);
+		player.coinsHud = Text("CoinsText", hud.coinsHud).gameObject;
+		player.coinsHud.AddComponent<HudTextBehaviour>();
+		hud.pointsHud = Make("PointsHud", go);
+		hud.pauseHud = Make("PauseHud", go);
+		hud.multiplierText = Text("Multiplier", go).gameObject;
+		hud.multiplierTextShadow = Text("MultiplierShadow", go).gameObject;
+		foreach (GameObject g in new GameObject[] { hud.powerHud, hud.coinsHud, hud.pointsHud, hud.pauseHud, hud.multiplierText }) g.SetActive(false);
+
+		hud.saveMeHud = Make("SaveMeHud", go);
+		GameObject saveButton = Make("SaveMeButton", hud.saveMeHud);
+		saveButton.AddComponent<PressGesture>();
+		SaveMeButton save = saveButton.AddComponent<SaveMeButton>();
+		save.totemCount = Text("TotemCount", hud.saveMeHud);
+		save.totemPrice = Text("TotemPrice", hud.saveMeHud);
+		save.timer = Text("Timer", hud.saveMeHud);
+		save.screen = Make("Screen", hud.saveMeHud);
+		save.saveMeHud = hud.saveMeHud;
+		save.speed = 1;
+		save.timeCount = 5;
+		hud.saveMeHud.SetActive(false);
+
+		player.pointsHud = hud.pointsHud;
+		control.pointsText = Text("PointsText", hud.pointsHud);
+
+		PowerUpHudControl bars = Add<PowerUpHudControl>("PowerUpHudControl", hud.powerHud);
+		control.magnetHud = Bar("MagnetBar", bars.gameObject);
+		control.kiteHud = Bar("KiteBar", bars.gameObject);
+		control.speedupHud = Bar("SpeedupBar", bars.gameObject);
+		control.doubleCoinsHud = Bar("DoubleCoinsBar", bars.gameObject);
+		bars.power = new PowerUpHud[] { control.magnetHud, control.kiteHud, control.speedupHud, control.doubleCoinsHud };
+		control.powerUpHud = bars;
+
+		HealthHud health = Add<HealthHud>("HealthHud", go);
+		health.life = Make("Life", health.gameObject);
+		health.opponent = Make("Opponent", health.gameObject);
+		player.healthHud = health.gameObject;
+
+		JackPotHud jackPot = Add<JackPotHud>("JackPotHud", go);
+		jackPot.obj = Make("JackPotWindow", jackPot.gameObject);
+		jackPot.roletas = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			jackPot.roletas[i] = Make("Roleta" + i, jackPot.obj);
+			jackPot.roletas[i].AddComponent<RotateObjectBehaviour>();
+		}
+		jackPot.obj.SetActive(false);
+		player.jackPot = jackPot;
+
+		FacebookGameplayBehavior friend = Add<FacebookGameplayBehavior>("FriendToBeat", go);
+		friend.hud = Make("FriendHud", friend.gameObject);
+		friend.pointsText = Text("FriendPoints", friend.hud);
+		friend.face = Make("FriendFace", friend.hud).AddComponent<MeshRenderer>();
+		friend.defaultFace = Blank();
+
+		control.leftHud = Make("LeftHud", go);
+		control.rightHud = Make("RightHud", go);
+		return go;
+	}
+
+	private static GameObject Camera(GameControl control)
+	{
+		GameObject rig = Make("CameraRig", null, 0, 4, -6);
+		CameraMoveBehaviour move = rig.AddComponent<CameraMoveBehaviour>();
+		move.defaultFov = 60;
+		PlayMakerFSM fsm = rig.AddComponent<PlayMakerFSM>();
+		fsm.Fsm.StartState = "up";
+		fsm.Fsm.AddTransition("up", "go_down", "down");
+		fsm.Fsm.AddTransition("down", "go_up", "up");
+		fsm.Fsm.AddTransition("", "boost", "boost");
+		fsm.Fsm.AddTransition("boost", "go_up", "up");
+		fsm.Fsm.Start();
+
+		GameObject cam = Make("Main Camera", rig, "MainCamera");
+		cam.AddComponent<Camera>();
+		cam.AddComponent<Animation>();
+		Box(cam, 1, 1, 1, false);
+		cam.AddComponent<Rigidbody>().isKinematic = true;
+		CameraColliderBehaviour collider = cam.AddComponent<CameraColliderBehaviour>();
+		collider.cameraPfsm = fsm;
+		collider.speed = 5;
+		return cam;
+	}
+
+	private static void Sky(GameControl control)
+	{
+		GameObject sky = Make("Sky", null, 0, 30, 200);
+		sky.AddComponent<MeshRenderer>();
+		control.skyPlane = sky.AddComponent<MoveOffset>();
+		control.skyPlane.offsetSpeedX = 0.02f;
+		control.skyBg = sky;
+	}
+
+	// ------------------------------------------------------------------ the track
+
+	private static void Track(GameControl control)
+	{
+		GameObject floor = Make("Floor", null, "Floor");
+		floor.transform.localPosition = new Vector3(0, -1.05f, 500);
+		Box(floor, 30, 0.2f, 1000, false);
+
+		LevelBlocksNew level = Add<LevelBlocksNew>("Level");
+		level.maxActiveBlocks = 6;
+		level.hardProbability = 0.3f;
+		level.initialBlock = new Block[] { TrackBlock(level.gameObject, "Initial", Block.Dificulty.initial, null, 0) };
+		level.boostBlock = TrackBlock(level.gameObject, "Boost", Block.Dificulty.boost, null, 0);
+		string[] easy = { "Block", "Creep", "Block", "Box" };
+		for (int i = 0; i < easy.Length; i++) TrackBlock(level.gameObject, "Easy" + i, Block.Dificulty.easy, easy[i], i % 3 - 1);
+		for (int i = 0; i < 3; i++) TrackBlock(level.gameObject, "Hard" + i, Block.Dificulty.hard, "BlockDie", i - 1);
+	}
+
+	/// <summary>
+	/// A block of three pieces along z: a row of stars in each lane, an obstacle of the given tag
+	/// in a lane, a totem, a gift, a kite, a jackpot and a camera zone.
+	/// </summary>
+	private static Block TrackBlock(GameObject level, string name, Block.Dificulty dificulty, string obstacle, int lane)
+	{
+		GameObject go = Make(name, level);
+		Block block = go.AddComponent<Block>();
+		block.dificulty = dificulty;
+		block.pieceSize = 10;
+		for (int p = 0; p < 3; p++) Make("Piece" + p, go, 0, 0, p * 10).AddComponent<BlockPiece>();
+
+		for (int row = -1; row <= 1; row++)
+		{
+			for (int s = 0; s < 3; s++) Star(go, row * RightLimit, 4 + s * 3, false, false, 0.9f);
+		}
+		if (dificulty == Block.Dificulty.initial || dificulty == Block.Dificulty.boost) return block;
+
+		GameObject hit = Make(obstacle, go, lane * RightLimit, 0.5f, 24);
+		hit.tag = obstacle;
+		Box(hit, 2, 1, 1, false);
+		Star(go, 0, 1, 28, true, false, 0.3f);
+		Star(go, RightLimit, 1, 28, false, true, 0.3f);
+
+		KiteBehaviour kite = Make("KitePickup", go, -RightLimit, 1, 18).AddComponent<KiteBehaviour>();
+		Box(kite.gameObject, 1, 1, 1, true);
+		kite.model = Make("Model", kite.gameObject);
+		JackPotBehaviour jackPot = Make("JackPotPickup", go, RightLimit, 1, 18).AddComponent<JackPotBehaviour>();
+		Box(jackPot.gameObject, 1, 1, 1, true);
+		jackPot.model = Make("Model", jackPot.gameObject);
+
+		GameObject zone = Make("CameraZone", go, 0, 4, 10);
+		zone.tag = "cameraCollider";
+		Box(zone, 30, 10, 1, true);
+		return block;
+	}
+
+	private static void Star(GameObject block, float x, float z, bool special, bool gift, float probability)
+	{
+		Star(block, x, 0.5f, z, special, gift, probability);
+	}
+
+	private static void Star(GameObject block, float x, float y, float z, bool special, bool gift, float probability)
+	{
+		GameObject go = Make(special ? "Totem" : gift ? "Gift" : "Star", block, x, y, z);
+		Box(go, 1, 1, 1, true);
+		CollectableCoinBehaviour star = go.AddComponent<CollectableCoinBehaviour>();
+		star.coinValue = 1;
+		star.special = special;
+		star.gift = gift;
+		star.probability = probability;
+		star.yellowStar = Make("Yellow", go);
+		star.redStar = Make("Red", go);
+	}
+
+	// ------------------------------------------------------------------ end of the run
+
+	private static GameObject Character(string name)
+	{
+		GameObject c = Make(name);
+		c.AddComponent<SkinnedMeshRenderer>();
+		return c;
+	}
+
+	public static void NewHighscore()
+	{
+		RecordScene record = Add<RecordScene>("RecordScene");
+		record.charMan = Character("CaveMan");
+		record.charGirl = Character("CaveGirl");
+		record.record = Text("Record", record.gameObject);
+		record.recordShadow = Text("RecordShadow", record.gameObject);
+	}
+
+	public static void EndGame()
+	{
+		DeathHudBehaviour death = Add<DeathHudBehaviour>("DeathHud");
+		death.pointsText = Text("MatchPoints", death.gameObject);
+		death.coinsText = Text("MatchStars", death.gameObject);
+		death.waitingFacebook = Make("WaitingFacebook", death.gameObject);
+	}
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void ConsentAndPlayLeadThroughARunToTheEndScene()
+	{
+		Device.NewDevice();
+		Device.Play();
+		Assert.Equal("GameScene", Application.loadedLevelName);
+		Assert.Equal(1, PlayerPrefs.GetInt("Policy"));
+
+		Program.PlayRun();
+
+		Assert.Equal("NewHighscore", Application.loadedLevelName);
+		int points = PlayerPrefs.GetInt("matchPoints");
+		Assert.True(points > 0);
+		Assert.Equal(points, PlayerPrefs.GetInt("Record"));
+		Assert.Equal(PlayerPrefs.GetInt("matchCoins"), PlayerPrefs.GetInt("totalStars"));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void ASecondLaunchReadsThePrefsBackAndPlaysWithoutTheAlert()
+	{
+		Device.NewDevice();
+		Device.Play();
+		Device.Relaunch();
+		EtceteraAndroid.shown.Clear();
+
+		Host.Tap("PlayButton");
+		EngineHost.Run(0.2f);
+
+		Assert.Empty(EtceteraAndroid.shown);
+		Assert.Equal("GameScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void RefusingConsentOpensThePolicyAndDoesNotPlay()
+	{
+		Device.NewDevice();
+		Host.Tap("PlayButton");
+		EngineHost.Run(0.2f);
+
+		EtceteraAndroid.PressAlertButton("Ler política");
+		EngineHost.Run(0.2f);
+
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.Equal(0, PlayerPrefs.GetInt("Policy"));
+		Assert.Single(EngineHost.OpenedUrls);
+	}
+}
