@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// What the GameScene's PlayMaker graphs do on the device, played by the host: the lane and jump
-/// states move the player, a crawl stands up after a while, and the boost ends (GameControl.StopBoost)
-/// once the boost block has gone by. Swipes are the player's touches sent as FSM events.
+/// states move the player, a crawl stands up after a while, and the camera's boost state ends after
+/// boostTime with GameControl.StopBoost. Swipes are the player's touches sent as FSM events.
 /// </summary>
 public class Graphs : MonoBehaviour
 {
@@ -11,18 +11,19 @@ public class Graphs : MonoBehaviour
 	public float jumpSpeed = 12f;
 	public float jumpHeight = 3f;
 	public float crawlTime = 0.8f;
+	public float boostTime = 5f;
 
 	private PlayerBehaviour player;
 	private GameControl control;
-	private LevelBlocksNew level;
+	private PlayMakerFSM cameraFsm;
 	private float crawling;
-	private bool boostBlockSeen;
+	private float boosting;
 
 	void Awake()
 	{
 		player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerBehaviour>();
 		control = GameObject.FindGameObjectWithTag("GameControl").GetComponent<GameControl>();
-		level = FindObjectOfType(typeof(LevelBlocksNew)) as LevelBlocksNew;
+		cameraFsm = UnityEngine.Camera.main.transform.parent.GetComponent<PlayMakerFSM>();
 	}
 
 	/// <summary>swipe_left and swipe_right go to the lane graph, swipe_up and swipe_down to the jump graph.</summary>
@@ -55,11 +56,7 @@ public class Graphs : MonoBehaviour
 		if (crawling > crawlTime) player.jumpFsm.Fsm.Event("stand");
 		t.localPosition = p;
 
-		if (level.boostBlock.gameObject.activeSelf) boostBlockSeen = true;
-		else if (boostBlockSeen)
-		{
-			boostBlockSeen = false;
-			control.StopBoost();
-		}
+		boosting = cameraFsm.ActiveStateName == "boost" ? boosting + Time.deltaTime : 0;
+		if (boosting > boostTime) control.StopBoost();
 	}
 }

@@ -117,7 +117,7 @@ public static class Scenes
 		control.gameMaxSpeed = 40;
 		control.minutesToGetMaxSpeed = 2;
 		control.material_curved_shader = new Material[] { new Material() };
-		control.shader_curve = new Vector4(0, -0.002f, 0, 0);
+		control.shader_curve = new Vector4(0.001f, -0.002f, 0, 0);
 		control.use_shader_curve = true;
 		control.secondsPerPoints = 0.1f;
 		control.secondsToCanChangeCurve = 3;
@@ -189,7 +189,7 @@ public static class Scenes
 	{
 		GameObject go = Make("Player", null, "Player");
 		go.transform.localPosition = new Vector3(0, 0, 0);
-		Box(go, 1, 2, 1, false);
+		Box(go, 1, 2.5f, 1, false).center = new Vector3(0, 1, 0);
 		go.AddComponent<Rigidbody>();
 		PlayMakerFSM basic = go.AddComponent<PlayMakerFSM>();
 		PlayMakerFSM jump = go.AddComponent<PlayMakerFSM>();
@@ -392,7 +392,7 @@ public static class Scenes
 	private static void Track(GameControl control)
 	{
 		GameObject floor = Make("Floor", null, "Floor");
-		floor.transform.localPosition = new Vector3(0, -1.05f, 500);
+		floor.transform.localPosition = new Vector3(0, -0.1f, 500);
 		Box(floor, 30, 0.2f, 1000, false);
 
 		LevelBlocksNew level = Add<LevelBlocksNew>("Level");
@@ -435,6 +435,9 @@ public static class Scenes
 		JackPotBehaviour jackPot = Make("JackPotPickup", go, RightLimit, 1, 18).AddComponent<JackPotBehaviour>();
 		Box(jackPot.gameObject, 1, 1, 1, true);
 		jackPot.model = Make("Model", jackPot.gameObject);
+
+		RandomObjects decor = Make("Decor", go, 12, 0, 15).AddComponent<RandomObjects>();
+		decor.objects = new GameObject[] { Make("Tree", decor.gameObject), Make("Rock", decor.gameObject), Make("Bush", decor.gameObject) };
 
 		GameObject zone = Make("CameraZone", go, 0, 4, 10);
 		zone.tag = "cameraCollider";

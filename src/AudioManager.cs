@@ -14,7 +14,7 @@ public class AudioManager
 		}
 		
 		if(source == null){
-			GameObject go = new GameObject("AudioManager");
+			GameObject go = new GameObject("AudioManager SFX");
 			Object.DontDestroyOnLoad(go);
 			source = go.AddComponent<AudioSource>();
 		}

@@ -227,14 +227,15 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A box of the given size around the object's position.</summary>
+	/// <summary>A box of the given size around the object's position plus center.</summary>
 	public class Collider : Component
 	{
 		public bool enabled = true;
 		public bool isTrigger;
+		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(size, transform.lossyScale)); } }
+		public virtual Bounds bounds { get { return new Bounds(transform.position + center, Vector3.Scale(size, transform.lossyScale)); } }
 
 		public Rigidbody attachedRigidbody
 		{

@@ -246,6 +246,7 @@ namespace UnityEngine
 			if (go.destroyed) return;
 			if (go.activeInHierarchy) Deactivate(go);
 			foreach (Transform child in go.transform) DestroyObject(child.gameObject);
+			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 			go.destroyed = true;
 			objects.Remove(go);
 		}
