@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// What the GameScene's PlayMaker graphs do on the device, played by the host: the lane and jump
-/// states move the player, a crawl stands up after a while, and the camera's boost state ends after
-/// boostTime with GameControl.StopBoost. Swipes are the player's touches sent as FSM events.
+/// states move the player, a crawl stands up after a while, and a boost (the player's graphs stopped
+/// during the run) ends after boostTime with GameControl.StopBoost. Swipes are the player's touches sent as FSM events.
 /// </summary>
 public class Graphs : MonoBehaviour
 {
@@ -15,7 +15,6 @@ public class Graphs : MonoBehaviour
 
 	private PlayerBehaviour player;
 	private GameControl control;
-	private PlayMakerFSM cameraFsm;
 	private float crawling;
 	private float boosting;
 
@@ -23,7 +22,6 @@ public class Graphs : MonoBehaviour
 	{
 		player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerBehaviour>();
 		control = GameObject.FindGameObjectWithTag("GameControl").GetComponent<GameControl>();
-		cameraFsm = UnityEngine.Camera.main.transform.parent.GetComponent<PlayMakerFSM>();
 	}
 
 	/// <summary>swipe_left and swipe_right go to the lane graph, swipe_up and swipe_down to the jump graph.</summary>
@@ -56,7 +54,7 @@ public class Graphs : MonoBehaviour
 		if (crawling > crawlTime) player.jumpFsm.Fsm.Event("stand");
 		t.localPosition = p;
 
-		boosting = cameraFsm.ActiveStateName == "boost" ? boosting + Time.deltaTime : 0;
+		boosting = !player.basicFsm.Active && !control.startScene && !control.gameEnded ? boosting + Time.deltaTime : 0;
 		if (boosting > boostTime) control.StopBoost();
 	}
 }

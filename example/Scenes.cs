@@ -181,6 +181,8 @@ public static class Scenes
 		fsm.AddTransition("CRAWLING", "stand", "RUNNING");
 		fsm.AddTransition("", "fly", "FLYING");
 		fsm.AddTransition("FLYING", "land", "RUNNING");
+		fsm.AddTransition("FLYING", "swipe_down", "drop");
+		fsm.AddTransition("drop", "land", "RUNNING");
 		fsm.AddTransition("", "cancel", "RUNNING");
 		fsm.Start();
 	}

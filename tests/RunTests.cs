@@ -105,6 +105,7 @@ public class RunTests
 	public void BlocksComeByTheirDifficultyAndShowTheirPickupsByChance()
 	{
 		Device.StartRun();
+		Run.Player.invencible = true;
 		Run.Level.hardProbability = 1;
 		Run.Control.eggCollected = true;
 		EngineHost.Run(4f);
