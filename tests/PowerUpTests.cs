@@ -75,6 +75,7 @@ public class PowerUpTests
 		Assert.Equal(1.2f, Run.Audio.bgMusic.pitch, 3);
 		EngineHost.Run(2f);
 		Assert.InRange(Run.Control.speedupHud.planeMeshBar.transform.localScale.x, 0.5f, 0.65f);
+		Assert.InRange(Camera.main.fieldOfView, 85f, 90f);
 
 		EngineHost.Run(3.2f);
 		Assert.False(Run.Control.speedingUp);

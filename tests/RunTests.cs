@@ -85,6 +85,7 @@ public class RunTests
 		foreach (Block b in Run.Level.activeBlocks) blocks.Add(b);
 
 		Assert.Equal(Block.Dificulty.initial, blocks[0].dificulty);
+		Assert.Equal(9, blocks[0].coins.Length);
 		for (int i = 1; i < blocks.Count; i++)
 		{
 			Assert.Equal(blocks[i - 1].GetHookPosition(), blocks[i].transform.localPosition.z, 2);
