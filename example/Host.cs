@@ -37,6 +37,9 @@ public static class Host
 		FlurryAndroid.logged.Clear();
 		ChartboostAndroid.calls.Clear();
 		AarkiAndroid.balances.Clear();
+		GoogleIAB.unavailable = false;
+		GoogleIAB.queries.Clear();
+		GoogleIAB.consumed.Clear();
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Launch(prefsPath);
 	}

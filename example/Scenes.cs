@@ -14,6 +14,7 @@ public static class Scenes
 		EngineHost.RegisterScene("GameScene", GameScene);
 		EngineHost.RegisterScene("NewHighscore", NewHighscore);
 		EngineHost.RegisterScene("End_Game_Uga", EndGame);
+		EngineHost.RegisterScene("Store", Store);
 	}
 
 	public static GameObject Make(string name, GameObject parent = null, string tag = null)
@@ -29,6 +30,16 @@ public static class Scenes
 		GameObject go = Make(name, parent);
 		go.transform.localPosition = new Vector3(x, y, z);
 		return go;
+	}
+
+	/// <summary>A button: a tap gesture, a collider and a logo with a renderer.</summary>
+	public static GameObject Button(string name, GameObject parent = null)
+	{
+		GameObject button = Make(name, parent);
+		button.AddComponent<TapGesture>();
+		Box(button, 1, 1, 1, false);
+		Logo(button);
+		return button;
 	}
 
 	public static T Add<T>(string name, GameObject parent = null, string tag = null) where T : Component, new()
@@ -89,6 +100,85 @@ public static class Scenes
 		button.buttonDown = Blank();
 		button.loadSceneName = "GameScene";
 		button.soundPress = new AudioClip();
+
+		GoToStoreButton store = Button("StoreButton").AddComponent<GoToStoreButton>();
+		store.charName = "CaveMan";
+		RequestStoreAb getStars = Button("GetStarsButton").AddComponent<RequestStoreAb>();
+		getStars.loadScene = "Store";
+	}
+
+	// ------------------------------------------------------------------ Store
+
+	public static readonly int[] StarPacks = { 1000, 2500, 6000, 13000, 30000, 70000 };
+
+	public static void Store()
+	{
+		StoreManager store = Add<StoreManager>("StoreManager");
+		StoreManager.ItemShop android = new StoreManager.ItemShop();
+		android.platformToUse = PlatformTarget.ANDROID;
+		android.keyToInit = "YOUR_GOOGLE_PLAY_PUBLIC_KEY";
+		for (int i = 0; i < 6; i++)
+		{
+			android.ID_ITEM[i] = (StoreItens)i;
+			android.id_pakage[i] = "com.studio.runner.stars" + (i + 1);
+			android.valueItem[i] = StarPacks[i];
+		}
+		store.itemShopConfig = new StoreManager.ItemShop[] { android };
+		store.timeToTryGetProducts = 5;
+		Add<StoreKitEventListener>("StoreKitEventListener");
+
+		StoreSectionsController sections = Add<StoreSectionsController>("Sections");
+		sections.getCoins = Make("GetCoins", sections.gameObject);
+		sections.freeCoins = Make("FreeCoins", sections.gameObject);
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject pack = Make("Package" + (i + 1), sections.getCoins);
+			pack.AddComponent<TapGesture>();
+			ItemGetCoinBehaviour item = pack.AddComponent<ItemGetCoinBehaviour>();
+			item.ID_Item = (StoreItens)i;
+			item.iconPakageCoin = Make("Icon", pack).AddComponent<MeshRenderer>();
+			item.texturePakage1 = item.texturePakage2 = item.texturePakage3 = Blank();
+			item.texturePakage4 = item.texturePakage5 = item.texturePakage6 = Blank();
+			item.priceObject = Make("Price", pack);
+			Text("PriceText", item.priceObject);
+			item.buttonRenderer = Make("Button", pack).AddComponent<MeshRenderer>();
+		}
+		sections.getCoins.SetActive(false);
+		sections.freeCoins.SetActive(false);
+
+		BuyCoinsButton buyCoins = Button("BuyCoinsButton").AddComponent<BuyCoinsButton>();
+		buyCoins.logo = buyCoins.transform.GetComponentInChildren<MeshRenderer>().gameObject;
+		buyCoins.buttonUp = Blank();
+		buyCoins.buttonDown = Blank();
+		buyCoins.controller = sections;
+		GetCoinsButton getCoins = Button("GetCoinsButton").AddComponent<GetCoinsButton>();
+		getCoins.logo = getCoins.transform.GetComponentInChildren<MeshRenderer>().gameObject;
+		getCoins.buttonUp = Blank();
+		getCoins.buttonDown = Blank();
+		getCoins.controller = sections;
+
+		GameObject items = Make("StoreItems");
+		Upgrade(items, StoreItem.ItemType.pterodatilo, "Pterodatilo", 500, 5);
+		Upgrade(items, StoreItem.ItemType.doubleCoins, "DoubleCoins", 500, 5);
+		Upgrade(items, StoreItem.ItemType.magnet, "Magnet", 500, 5);
+		Upgrade(items, StoreItem.ItemType.pimenta, "Pimenta", 500, 5);
+		Upgrade(items, StoreItem.ItemType.raio, "Raio", 300, 6);
+		Upgrade(items, StoreItem.ItemType.specialCoin, "Totem", 200, 99);
+		Upgrade(items, StoreItem.ItemType.multiplicador, "Multiplicador", 2000, 5);
+	}
+
+	private static void Upgrade(GameObject items, StoreItem.ItemType type, string name, int price, int maxLevel)
+	{
+		StoreItem item = Add<StoreItem>(name + "Item", items);
+		item.type = type;
+		item.nameItem = name;
+		item.price = price;
+		item.maxLevel = maxLevel;
+		BuyButton buy = Button(name + "Buy", item.gameObject).AddComponent<BuyButton>();
+		buy.logo = buy.transform.GetComponentInChildren<MeshRenderer>().gameObject;
+		buy.buttonUp = Blank();
+		buy.buttonDown = Blank();
+		buy.soundPress = new AudioClip();
 	}
 
 	// ------------------------------------------------------------------ GameScene
