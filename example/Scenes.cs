@@ -15,6 +15,8 @@ public static class Scenes
 		EngineHost.RegisterScene("NewHighscore", NewHighscore);
 		EngineHost.RegisterScene("End_Game_Uga", EndGame);
 		EngineHost.RegisterScene("Store", Store);
+		EngineHost.RegisterScene("Settings_Uga", Settings);
+		EngineHost.RegisterScene("GiftScene", Gift);
 	}
 
 	public static GameObject Make(string name, GameObject parent = null, string tag = null)
@@ -105,6 +107,178 @@ public static class Scenes
 		store.charName = "CaveMan";
 		RequestStoreAb getStars = Button("GetStarsButton").AddComponent<RequestStoreAb>();
 		getStars.loadScene = "Store";
+		Add<GoBackOnEscape>("Escape").quitApp = true;
+
+		Characters();
+		Missions();
+		for (int i = 0; i < 4; i++) Nest(i);
+	}
+
+	/// <summary>The main menu's characters: pick-and-play buttons, the carousel and the row.</summary>
+	private static void Characters()
+	{
+		CharSelectFrame frame = Add<CharSelectFrame>("CharSelectFrame");
+		frame.speed = 5;
+		frame.plants = new Material();
+		GameObject popUp = Make("CharPopUp");
+		GameObject window = Make("Window", popUp);
+		GameObject close = Make("CloseButton", window);
+		close.AddComponent<TapGesture>();
+		close.AddComponent<ClosePopUpButton>().popUp = window;
+		popUp.SetActive(false);
+		string[] tags = { "CaveMan", "CaveGirl" };
+		for (int i = 0; i < 2; i++)
+		{
+			SelectCharButton select = Button("Select" + tags[i]).AddComponent<SelectCharButton>();
+			select.player = tags[i];
+			select.charNumber = i;
+			select.loadSceneName = "GameScene";
+			select.charSelect = frame;
+			select.speed = 5;
+			select.charGameObject = Make(tags[i] + "Model", frame.gameObject, i * 2.8f, 0, 0);
+			Make("Mesh", select.charGameObject).AddComponent<SkinnedMeshRenderer>();
+			select.charGameObject.AddComponent<Animator>();
+			select.popUpChar = popUp;
+			select.lockChar = Make("Lock", select.gameObject);
+			if (i == 0) select.lockChar.SetActive(false);
+		}
+
+		GameCharactersSelect carousel = Add<GameCharactersSelect>("Carousel");
+		carousel.plants = Make("Plants", carousel.gameObject);
+		carousel.plants.AddComponent<MeshRenderer>();
+		carousel.starsCount = Text("StarsCount", carousel.gameObject);
+		carousel.specialCount = Text("TotemsCount", carousel.gameObject);
+		carousel.record = Text("RecordCount", carousel.gameObject);
+		carousel.chars = new GameCharAtMenu[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameCharAtMenu c = Add<GameCharAtMenu>("MenuChar" + i, carousel.gameObject);
+			c.name = i == 0 ? "CaveMan" : "char" + i;
+			c.price = 1000 * i;
+			c.locked = i > 0;
+			c.priceMesh = Text("Price", c.gameObject);
+			c.lockedObj = Make("Locked", c.gameObject);
+			c.unlockedObj = Make("Unlocked", c.gameObject);
+			c.defocus = Make("Defocus", c.gameObject);
+			carousel.chars[i] = c;
+		}
+		for (int i = 0; i < 2; i++)
+		{
+			ChangeCharButtonMenu arrow = Button(i == 0 ? "CarouselLeft" : "CarouselRight").AddComponent<ChangeCharButtonMenu>();
+			arrow.characters = carousel;
+			arrow.left = i == 0;
+			arrow.logo = arrow.transform.GetComponentInChildren<MeshRenderer>().gameObject;
+		}
+
+		GameObject row = Make("CharRow");
+		ChangeCharButton next = Button("RowNext").AddComponent<ChangeCharButton>();
+		ChangeCharButton back = Button("RowBack").AddComponent<ChangeCharButton>();
+		foreach (ChangeCharButton b in new ChangeCharButton[] { next, back })
+		{
+			b.players = row;
+			b.numberOfChars = 3;
+			b.logo = b.transform.GetComponentInChildren<MeshRenderer>().gameObject;
+		}
+		next.dir = true;
+		next.bot = back;
+		back.bot = next;
+
+		GameObject portrait = Make("CharPortrait");
+		portrait.AddComponent<MeshRenderer>();
+		portrait.AddComponent<CharGuiTexture>().charTexure = new Texture[] { Blank(), Blank(), Blank() };
+	}
+
+	private static void Missions()
+	{
+		MenuMissionPopUp missions = Add<MenuMissionPopUp>("Missions");
+		missions.window = Make("MissionsWindow", missions.gameObject);
+		missions.checkFacebook = Make("CheckFacebook", missions.window);
+		missions.checkForm = Make("CheckForm", missions.window);
+		missions.checkCoins = Make("CheckCoins", missions.window);
+		ButtonSendMessage button = Button("MissionsButton", missions.gameObject).AddComponent<ButtonSendMessage>();
+		button.buttonMesh = button.transform.GetComponentInChildren<MeshRenderer>();
+		button.buttonUp = Blank();
+		button.buttonDown = Blank();
+		button.messageToSend = "MSGSwapShowMission";
+		button.isRequireReceiver = true;
+	}
+
+	private static void Nest(int id)
+	{
+		GameObject go = Make("Nest" + id, null, id * 3, 0, 0);
+		go.AddComponent<TapGesture>();
+		NestBehaviour nest = go.AddComponent<NestBehaviour>();
+		nest.idNest = id;
+		nest.lockedObj = Make("Locked", go);
+		nest.emptyObj = Make("Empty", go);
+		nest.eggObj = Make("Egg", go);
+		nest.readyObj = Make("Ready", go);
+		nest.timeText = Text("Time", nest.eggObj);
+	}
+
+	// ------------------------------------------------------------------ Settings_Uga
+
+	public static void Settings()
+	{
+		SetPlayerPrefsButton.Prefs[] prefs = { SetPlayerPrefsButton.Prefs.music, SetPlayerPrefsButton.Prefs.audio, SetPlayerPrefsButton.Prefs.qualidade };
+		foreach (SetPlayerPrefsButton.Prefs pref in prefs)
+		{
+			GameObject button = Button("Toggle_" + pref);
+			SetPlayerPrefsButton toggle = button.AddComponent<SetPlayerPrefsButton>();
+			toggle.config = pref;
+			toggle.checkedObj = Make("Check", button);
+		}
+		Add<GoBackOnEscape>("Escape");
+	}
+
+	// ------------------------------------------------------------------ GiftScene
+
+	public const int Dinos = 17;
+
+	public static void Gift()
+	{
+		GiftScene gift = Add<GiftScene>("GiftScene");
+		gift.dinoProb = 0.1f;
+		gift.thunderProb = 0.2f;
+		gift.bigGoldProb = 0.1f;
+		gift.mediumGoldProb = 0.3f;
+		gift.smallGoldProb = 0.6f;
+		gift.idolProb = 0.5f;
+		gift.rangeBigGold = new Vector2(500, 1000);
+		gift.rangeMediumGold = new Vector2(200, 500);
+		gift.rangeSmallGold = new Vector2(50, 200);
+		gift.rangeIdol = new Vector2(1, 3);
+		gift.goldText = "estrelas";
+		gift.idolText = "totens";
+		gift.thunderText = "raio";
+		gift.bigGold = Make("BigGold", gift.gameObject);
+		gift.mediumGold = Make("MediumGold", gift.gameObject);
+		gift.smallGold = Make("SmallGold", gift.gameObject);
+		gift.idol = Make("Idol", gift.gameObject);
+		gift.thunder = Make("Thunder", gift.gameObject);
+		gift.dinos = new GameObject[Dinos];
+		gift.dinoText = new string[Dinos];
+		for (int i = 0; i < Dinos; i++)
+		{
+			gift.dinos[i] = Make("Dino" + i, gift.gameObject);
+			gift.dinoText[i] = "Dino " + i;
+		}
+		foreach (Transform prize in gift.transform) prize.gameObject.SetActive(false);
+		gift.specialDinoID = Dinos - 1;
+		gift.texto = Text("Prize", gift.gameObject);
+		gift.soundFX = Add<AudioSource>("Sound", gift.gameObject);
+		gift.touch = Make("TouchToContinue", gift.gameObject);
+		gift.timeToWait = 3;
+		gift.touchTimeScale = Button("SpeedUp", Make("SpeedUpArea")).AddComponent<TimeScaleTouch>();
+		gift.eggTop = Make("EggTop", gift.gameObject);
+		gift.eggTop.AddComponent<MeshRenderer>();
+		gift.eggBottom = Make("EggBottom", gift.gameObject);
+		gift.eggBottom.AddComponent<MeshRenderer>();
+		gift.eggNormal = new Material();
+		gift.eggGold = new Material();
+		gift.goldOffset = gift.eggTop.AddComponent<MoveOffsetSecondTexture>();
+		gift.goldOffset.offsetSpeedX = 0.5f;
+		Add<GoBackOnEscape>("Escape");
 	}
 
 	// ------------------------------------------------------------------ Store
@@ -165,6 +339,21 @@ public static class Scenes
 		Upgrade(items, StoreItem.ItemType.raio, "Raio", 300, 6);
 		Upgrade(items, StoreItem.ItemType.specialCoin, "Totem", 200, 99);
 		Upgrade(items, StoreItem.ItemType.multiplicador, "Multiplicador", 2000, 5);
+
+		PlayMakerFSM menu = Add<PlayMakerFSM>("StoreMenu");
+		menu.Fsm.StartState = "upgrades";
+		menu.Fsm.AddTransition("", "show_upgrades", "upgrades");
+		menu.Fsm.AddTransition("", "show_characters", "characters");
+		menu.Fsm.Start();
+		foreach (string section in new string[] { "upgrades", "characters" })
+		{
+			GameObject tab = Make("Tab_" + section);
+			tab.AddComponent<TouchScript.Gestures.PressGesture>();
+			SectionButton button = tab.AddComponent<SectionButton>();
+			button.eventSection = "show_" + section;
+			button.sectionsFsm = menu;
+		}
+		Add<GoBackOnEscape>("Escape");
 	}
 
 	private static void Upgrade(GameObject items, StoreItem.ItemType type, string name, int price, int maxLevel)

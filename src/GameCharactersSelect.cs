@@ -22,7 +22,7 @@ public class GameCharactersSelect : MonoBehaviour {
 		
 		record.text = PlayerPrefs.GetInt("Record").ToString();
 		starsCount.text = PlayerPrefs.GetInt("totalStars").ToString();
-		specialCount.text = PlayerPrefs.GetInt("specialCoins").ToString();
+		specialCount.text = PlayerPrefs.GetInt("specialCoin").ToString();
 		
 		pos = 0;
 		

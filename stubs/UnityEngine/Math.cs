@@ -194,6 +194,11 @@ namespace UnityEngine
 			return a + (b - a) * Clamp01(t);
 		}
 
+		public static int CeilToInt(float f)
+		{
+			return (int)Math.Ceiling(f);
+		}
+
 		public static int Max(int a, int b)
 		{
 			return a > b ? a : b;
