@@ -17,6 +17,7 @@ public static class Scenes
 		EngineHost.RegisterScene("Store", Store);
 		EngineHost.RegisterScene("Settings_Uga", Settings);
 		EngineHost.RegisterScene("GiftScene", Gift);
+		EngineHost.RegisterScene("leaderboard", Leaderboard);
 	}
 
 	public static GameObject Make(string name, GameObject parent = null, string tag = null)
@@ -108,6 +109,7 @@ public static class Scenes
 		RequestStoreAb getStars = Button("GetStarsButton").AddComponent<RequestStoreAb>();
 		getStars.loadScene = "Store";
 		Add<GoBackOnEscape>("Escape").quitApp = true;
+		Button("FacebookButton").AddComponent<ButtonConnectFacebookMainMenuBehaviour>();
 
 		Characters();
 		Missions();
@@ -228,6 +230,48 @@ public static class Scenes
 			toggle.config = pref;
 			toggle.checkedObj = Make("Check", button);
 		}
+		Add<GoBackOnEscape>("Escape");
+		ConnectButton();
+	}
+
+	// ------------------------------------------------------------------ Facebook
+
+	/// <summary>The Facebook button of the end screen, the leaderboard and the settings.</summary>
+	public static ConnectFacebookBehaviour ConnectButton()
+	{
+		GameObject button = Button("ConnectFacebook");
+		ConnectFacebookBehaviour connect = button.AddComponent<ConnectFacebookBehaviour>();
+		connect.message = Text("Message", button);
+		connect.messageObject = connect.message.gameObject;
+		connect.buttonBg = button.transform.GetComponentInChildren<MeshRenderer>().gameObject;
+		connect.buttonUp = Blank();
+		connect.buttonDown = Blank();
+		connect.fbIcon = Make("Icon", button);
+		connect.loadingIcon = Make("Loading", button);
+		connect.loadingIcon.AddComponent<MeshRenderer>();
+		return connect;
+	}
+
+	/// <summary>The friends' list with its prefab row.</summary>
+	public static LearderBoardBehaviour Board()
+	{
+		LearderBoardBehaviour board = Add<LearderBoardBehaviour>("LeaderBoard");
+		board.swipeItens = board.gameObject.AddComponent<SwipeScriptItens>();
+		GameObject row = Make("FriendRow");
+		UserRecordFrame frame = row.AddComponent<UserRecordFrame>();
+		frame.nameText = Text("Name", row);
+		frame.recordText = Text("Record", row);
+		frame.photo = Make("Photo", row).AddComponent<MeshRenderer>();
+		frame.meMark = Make("Me", row);
+		frame.meMark.SetActive(false);
+		board.friendPrefab = EngineHost.Prefab(row);
+		return board;
+	}
+
+	public static void Leaderboard()
+	{
+		Board();
+		ConnectButton();
 		Add<GoBackOnEscape>("Escape");
 	}
 
@@ -768,5 +812,7 @@ public static class Scenes
 		death.pointsText = Text("MatchPoints", death.gameObject);
 		death.coinsText = Text("MatchStars", death.gameObject);
 		death.waitingFacebook = Make("WaitingFacebook", death.gameObject);
+		Board();
+		ConnectButton();
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's WWW and WWWForm: real HTTP through System.Net.Http. The
 // environment variable WWW_REDIRECT (for example http://127.0.0.1:8085) sends every URL to that
 // address on this machine, with the original host as the first path segment, so the fixed hosts
-// the game names reach the loopback server stand-in.
+// the game names reach the loopback server stand-in. A device that is offline gets no answer.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -34,7 +34,8 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form)
 		{
 			string target = Redirect(url);
-			request = form == null ? client.GetAsync(target) : client.PostAsync(target, new FormUrlEncodedContent(form.fields));
+			if (Application.internetReachability == NetworkReachability.NotReachable) request = Task.FromException<HttpResponseMessage>(new HttpRequestException("no connection"));
+			else request = form == null ? client.GetAsync(target) : client.PostAsync(target, new FormUrlEncodedContent(form.fields));
 		}
 
 		internal static string Redirect(string url)
