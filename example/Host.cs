@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using TouchScript.Gestures;
 using Prime31;
@@ -21,8 +24,29 @@ public static class Host
 			Environment.SetEnvironmentVariable("WWW_REDIRECT", server.address);
 		}
 		EngineHost.Launch(prefsPath);
+		NewProcess();
 		Scenes.RegisterAll();
 		Application.LoadLevel("MainMenu");
+	}
+
+	private static Dictionary<FieldInfo, object> firstStatics;
+
+	/// <summary>The game's classes as in a new process: their static fields take their first values again.</summary>
+	private static void NewProcess()
+	{
+		if (firstStatics == null)
+		{
+			firstStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(ApplicationController).Assembly.GetTypes())
+			{
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (!f.IsLiteral && !f.IsInitOnly) firstStatics[f] = f.GetValue(null);
+				}
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> first in firstStatics) first.Key.SetValue(null, first.Value);
 	}
 
 	/// <summary>A new device: no saved prefs, no Facebook session, nothing shown yet.</summary>
@@ -40,6 +64,11 @@ public static class Host
 		GoogleIAB.unavailable = false;
 		GoogleIAB.queries.Clear();
 		GoogleIAB.consumed.Clear();
+		if (server != null)
+		{
+			server.posts.Clear();
+			server.pictures.Clear();
+		}
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Launch(prefsPath);
 	}

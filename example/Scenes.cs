@@ -18,6 +18,7 @@ public static class Scenes
 		EngineHost.RegisterScene("Settings_Uga", Settings);
 		EngineHost.RegisterScene("GiftScene", Gift);
 		EngineHost.RegisterScene("leaderboard", Leaderboard);
+		EngineHost.RegisterScene("Qestionaire", Questionnaire);
 	}
 
 	public static GameObject Make(string name, GameObject parent = null, string tag = null)
@@ -114,6 +115,52 @@ public static class Scenes
 		Characters();
 		Missions();
 		for (int i = 0; i < 4; i++) Nest(i);
+		Services();
+	}
+
+	/// <summary>The main menu's services: analytics, ads, the offer wall, the review prompt, the questionnaire's pop-up.</summary>
+	private static void Services()
+	{
+		FlurryManagerZalvedor flurry = Add<FlurryManagerZalvedor>("Flurry");
+		flurry.apiKeyAndroid = "YOUR_FLURRY_ANDROID_KEY";
+		flurry.apiKeyIphone = "YOUR_FLURRY_IPHONE_KEY";
+
+		ChartBoostStarter chartBoost = Add<ChartBoostStarter>("ChartBoost");
+		ChartBoostStarter.ConfigChartBoost ads = new ChartBoostStarter.ConfigChartBoost();
+		ads.categoryToUseForBuild = Category.GamesAndroid;
+		chartBoost.configs = new ChartBoostStarter.ConfigChartBoost[] { ads };
+		Add<CheckChartBoostBehaviour>("CheckChartBoost");
+
+		AarkiStarter aarki = Add<AarkiStarter>("AarkiStarter");
+		AarkiStarter.ConfigAarki offers = new AarkiStarter.ConfigAarki();
+		offers.categoryToUseForBuild = Category.GamesAndroid;
+		aarki.configs = new AarkiStarter.ConfigAarki[] { offers };
+		Add<AarkiListener>("AarkiListener");
+
+		AskForReview review = Add<AskForReview>("AskForReview");
+		review.minutesBeforePrompt = 30;
+		review.minutesBetweenPrompt = 24 * 60;
+		review.startLocked = true;
+		review.storeID_Android = "com.studio.runner";
+		review.storeID_IOS = "123456789";
+
+		FormPopController pop = Add<FormPopController>("FormPopController");
+		GameObject window = Make("WindowFormPopUp");
+		window.AddComponent<FormPopBehaviour>().popUp = window;
+		MessageButton("FormLater", window, "MSGCloseWindow");
+		MessageButton("FormGo", window, "MSGGotoFormScene");
+		pop.windowFormPopUpPrefab = EngineHost.Prefab(window);
+		Add<FormPopCheck>("FormPopCheck").formPopControllerPrefab = EngineHost.Prefab(pop.gameObject);
+	}
+
+	public static ButtonSendMessage MessageButton(string name, GameObject parent, string message)
+	{
+		ButtonSendMessage button = Button(name, parent).AddComponent<ButtonSendMessage>();
+		button.buttonMesh = button.transform.GetComponentInChildren<MeshRenderer>();
+		button.buttonUp = Blank();
+		button.buttonDown = Blank();
+		button.messageToSend = message;
+		return button;
 	}
 
 	/// <summary>The main menu's characters: pick-and-play buttons, the carousel and the row.</summary>
@@ -197,12 +244,7 @@ public static class Scenes
 		missions.checkFacebook = Make("CheckFacebook", missions.window);
 		missions.checkForm = Make("CheckForm", missions.window);
 		missions.checkCoins = Make("CheckCoins", missions.window);
-		ButtonSendMessage button = Button("MissionsButton", missions.gameObject).AddComponent<ButtonSendMessage>();
-		button.buttonMesh = button.transform.GetComponentInChildren<MeshRenderer>();
-		button.buttonUp = Blank();
-		button.buttonDown = Blank();
-		button.messageToSend = "MSGSwapShowMission";
-		button.isRequireReceiver = true;
+		MessageButton("MissionsButton", missions.gameObject, "MSGSwapShowMission").isRequireReceiver = true;
 	}
 
 	private static void Nest(int id)
@@ -223,15 +265,59 @@ public static class Scenes
 	public static void Settings()
 	{
 		SetPlayerPrefsButton.Prefs[] prefs = { SetPlayerPrefsButton.Prefs.music, SetPlayerPrefsButton.Prefs.audio, SetPlayerPrefsButton.Prefs.qualidade };
+		List<GameObject> toggles = new List<GameObject>();
 		foreach (SetPlayerPrefsButton.Prefs pref in prefs)
 		{
 			GameObject button = Button("Toggle_" + pref);
+			toggles.Add(button);
 			SetPlayerPrefsButton toggle = button.AddComponent<SetPlayerPrefsButton>();
 			toggle.config = pref;
 			toggle.checkedObj = Make("Check", button);
 		}
 		Add<GoBackOnEscape>("Escape");
 		ConnectButton();
+
+		SendFeedBackController feedback = Add<SendFeedBackController>("Feedback");
+		feedback.bgMail = Make("MailBox", feedback.gameObject);
+		feedback.objectsToHide = toggles.ToArray();
+		feedback.minCharactersToSend = 10;
+		feedback.toAddress = "feedback@studio.example";
+		feedback.subject = "Feedback";
+		feedback.styleTexBox = new GUIStyle();
+		feedback.stringEmail = string.Empty;
+		feedback.stringStart = Text("WriteHere", feedback.gameObject);
+	}
+
+	// ------------------------------------------------------------------ Qestionaire
+
+	public static void Questionnaire()
+	{
+		GameObject form = Make("Form");
+		FormController controller = form.AddComponent<FormController>();
+		controller.questions = new FormRadioController[3];
+		for (int q = 0; q < 3; q++)
+		{
+			FormRadioController question = Add<FormRadioController>("q" + (q + 1), form);
+			question.colorChoosed = new Color(1, 1, 0);
+			question.colorDisabled = new Color(0.5f, 0.5f, 0.5f);
+			question.radioObjects = new GameObject[3];
+			for (int a = 0; a < 3; a++)
+			{
+				GameObject radio = Make("q" + (q + 1) + "_" + (char)('a' + a), question.gameObject);
+				radio.AddComponent<TapGesture>();
+				Text("Label", radio);
+				radio.AddComponent<TextMesh>();
+				radio.AddComponent<FormRadioBehaviour>().fieldName = radio.name;
+				question.radioObjects[a] = radio;
+			}
+			controller.questions[q] = question;
+		}
+		GameObject send = Button("SendForm", form);
+		FormSendButtonBehaviour button = send.AddComponent<FormSendButtonBehaviour>();
+		button.buttonMesh = send.transform.GetComponentInChildren<MeshRenderer>();
+		button.buttonUp = Blank();
+		button.buttonDown = Blank();
+		button.buttonDisabled = Blank();
 	}
 
 	// ------------------------------------------------------------------ Facebook
@@ -361,6 +447,7 @@ public static class Scenes
 			Text("PriceText", item.priceObject);
 			item.buttonRenderer = Make("Button", pack).AddComponent<MeshRenderer>();
 		}
+		FreeCoins(sections.freeCoins);
 		sections.getCoins.SetActive(false);
 		sections.freeCoins.SetActive(false);
 
@@ -398,6 +485,33 @@ public static class Scenes
 			button.sectionsFsm = menu;
 		}
 		Add<GoBackOnEscape>("Escape");
+	}
+
+	private static void FreeCoins(GameObject section)
+	{
+		FreeCoinsController free = section.AddComponent<FreeCoinsController>();
+		free.valueLikeFacebook = 500;
+		free.valuePostFaceBook = 300;
+		free.valueFollowTwitter = 200;
+		free.valueAddFriend = 100;
+		free.valueWatchMovie = 1000;
+		free.hoursToReactive = 24;
+		free.urlToLike = "https://fanpage.example/pages/dino-game";
+		free.urlToFollow = "https://social.example/dinogame";
+		foreach (typeFreeCoin type in System.Enum.GetValues(typeof(typeFreeCoin)))
+		{
+			GameObject go = Make("Free_" + type, section);
+			go.AddComponent<TapGesture>();
+			ItemFreeCoinBehaviour item = go.AddComponent<ItemFreeCoinBehaviour>();
+			item.typeItem = type;
+			item.priceObject = Make("Price", go);
+			Text("PriceText", item.priceObject);
+			item.checkObject = Make("Check", go);
+			item.iconFreeCoin = Make("Icon", go).AddComponent<MeshRenderer>();
+			item.buttonRenderer = Make("Button", go).AddComponent<MeshRenderer>();
+			item.buttonUp = Blank();
+			item.buttonDown = Blank();
+		}
 	}
 
 	private static void Upgrade(GameObject items, StoreItem.ItemType type, string name, int price, int maxLevel)

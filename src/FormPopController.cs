@@ -66,14 +66,14 @@ public class FormPopController : MonoBehaviour {
 			conditionChecked = true;
 		}
 		
-		// Only latches hasPopped; PopWindow is public and never called here, so nothing is shown
-		// from this check.
+		// Pops the questionnaire once, when the stars are enough and the server answered.
 		if (haveConditionToPop
 			&& !hasPopped
 			&& conditionChecked
 			&& hasInternetConnection) {
 			
 			hasPopped = true;
+			PopWindow();
 		}
 		
 	}

@@ -23,8 +23,8 @@ public class LogEvents
 	private const string evt_IsGenuine 		= "IsGenuine";
 	private const string evt_feedback_sent 	= "FeedbackSent";
 	private const string evt_free_gold 		= "ClickFreeGold";
-	private const string evt_free_money_like	= "FreeMoneyFacebookPost";
-	private const string evt_free_money_post	= "FreeMoneyFacebookLike";
+	private const string evt_free_money_like	= "FreeMoneyFacebookLike";
+	private const string evt_free_money_post	= "FreeMoneyFacebookPost";
 	private const string evt_free_money_follow	= "FreeMoneyTwitterFollow";
 	private const string evt_free_money_invite	= "FreeMoneyInviteFriend";
 
