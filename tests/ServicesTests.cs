@@ -76,6 +76,7 @@ public class ServicesTests
 		EngineHost.Run(0.2f);
 		Assert.Equal(1000, Stars);
 		Assert.Contains("alert: Info!: voce conseguiu 1000 golds.", EtceteraAndroid.shown);
+		Assert.Contains("alert: Info!: voce conseguiu 5 golds.", EtceteraAndroid.shown);
 		Assert.True(AarkiAndroid.balances[AarkiStarter.placementID] <= 0);
 	}
 
@@ -99,15 +100,7 @@ public class ServicesTests
 		Device.NewDevice();
 		PlayerPrefs.SetInt("totalStars", 300);
 		Device.Relaunch();
-		Assert.NotNull(Host.Find("WindowFormPopUp"));
-		Host.Tap("FormLater");
-		Assert.False(Host.Find("WindowFormPopUp").activeSelf);
-
-		Host.Tap("StoreButton");
-		EngineHost.Run(0.1f);
-		Host.Tap("GetCoinsButton");
-		EngineHost.Run(0.1f);
-		Host.Tap("Free_Formulary");
+		Host.Tap("FormGo");
 		Assert.Equal("Qestionaire", Application.loadedLevelName);
 		EngineHost.Run(0.5f);
 		Host.Tap("q2_c");
@@ -124,6 +117,30 @@ public class ServicesTests
 		Assert.Single(Host.server.posts);
 		Assert.Contains("Yosqlstring=q1%3Dq1_a%26q2%3Dq2_c%26q3%3Dq3_a", Host.server.posts[0]);
 		Assert.False(PlayerPrefs.HasKey("form_begin_assync_send"));
+	}
+
+	[Fact]
+	public void TheQuestionnaireCanWaitAndIsNotOfferedOnceSigned()
+	{
+		Device.NewDevice();
+		PlayerPrefs.SetInt("totalStars", 299);
+		Device.Relaunch();
+		Assert.Null(Host.Find("WindowFormPopUp"));
+		PlayerPrefs.SetInt("totalStars", 300);
+		Device.Relaunch();
+		Host.Tap("FormLater");
+		Assert.False(Host.Find("WindowFormPopUp").activeSelf);
+
+		Host.Tap("StoreButton");
+		EngineHost.Run(0.1f);
+		Host.Tap("GetCoinsButton");
+		EngineHost.Run(0.1f);
+		ApplicationController.instance.SignForm();
+		Host.Tap("Free_Formulary");
+		Assert.Equal("Store", Application.loadedLevelName);
+		PlayerPrefs.DeleteKey("signedForm");
+		Host.Tap("Free_Formulary");
+		Assert.Equal("Qestionaire", Application.loadedLevelName);
 	}
 
 	[Fact]
