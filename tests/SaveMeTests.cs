@@ -86,6 +86,8 @@ public class SaveMeTests
 		EngineHost.Run(0.6f);
 
 		Assert.Equal("End_Game_Uga", Application.loadedLevelName);
+		EngineHost.Frame(1 / 30f);
+		Assert.Equal(ApplicationController.instance.GetMatchPoints().ToString(), Host.Get<TextMesh>("MatchPoints").text);
 		Assert.Equal(100000, ApplicationController.instance.GetRecord());
 		Assert.Equal(1, ApplicationController.instance.GetSpecialCoinCount());
 	}

@@ -10,6 +10,7 @@ public class StartTests
 		Device.Play();
 		Assert.Equal("GameScene", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("Policy"));
+		Assert.True(Host.Get<AudioSource>("AudioManager SFX").isPlaying);
 
 		Program.PlayRun();
 
