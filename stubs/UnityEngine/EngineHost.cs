@@ -14,7 +14,7 @@ namespace UnityEngine
 		private static readonly List<string> sceneOrder = new List<string>();
 		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		private static readonly List<Action> later = new List<Action>();
-		private static readonly HashSet<string> contacts = new HashSet<string>();
+		private static Dictionary<string, Collider[]> contacts = new Dictionary<string, Collider[]>();
 		private static string pendingLevel;
 		private static bool inFrame;
 
@@ -394,8 +394,7 @@ namespace UnityEngine
 					if (c is Collider && ((Collider)c).enabled) colliders.Add((Collider)c);
 				}
 			}
-			HashSet<string> now = new HashSet<string>();
-			List<Collider[]> pairs = new List<Collider[]>();
+			Dictionary<string, Collider[]> now = new Dictionary<string, Collider[]>();
 			foreach (Collider a in colliders)
 			{
 				if (a.attachedRigidbody == null) continue;
@@ -403,27 +402,18 @@ namespace UnityEngine
 				{
 					if (a == b || a.attachedRigidbody == b.attachedRigidbody) continue;
 					if (b.attachedRigidbody != null && a.GetHashCode() > b.GetHashCode()) continue;
-					if (!a.bounds.Intersects(b.bounds)) continue;
-					string key = a.GetHashCode() + ":" + b.GetHashCode();
-					now.Add(key);
-					pairs.Add(new Collider[] { a, b });
+					if (a.bounds.Intersects(b.bounds)) now[a.GetHashCode() + ":" + b.GetHashCode()] = new Collider[] { a, b };
 				}
 			}
-			foreach (Collider[] pair in pairs)
+			foreach (KeyValuePair<string, Collider[]> pair in now)
 			{
-				string key = pair[0].GetHashCode() + ":" + pair[1].GetHashCode();
-				Contact(pair[0], pair[1], contacts.Contains(key) ? "Stay" : "Enter");
+				Contact(pair.Value[0], pair.Value[1], contacts.ContainsKey(pair.Key) ? "Stay" : "Enter");
 			}
-			foreach (string key in contacts)
+			foreach (KeyValuePair<string, Collider[]> pair in contacts)
 			{
-				if (now.Contains(key)) continue;
-				string[] ids = key.Split(':');
-				Collider a = colliders.Find(c => c.GetHashCode().ToString() == ids[0]);
-				Collider b = colliders.Find(c => c.GetHashCode().ToString() == ids[1]);
-				if (a != null && b != null) Contact(a, b, "Exit");
+				if (!now.ContainsKey(pair.Key) && pair.Value[0] != null && pair.Value[1] != null) Contact(pair.Value[0], pair.Value[1], "Exit");
 			}
-			contacts.Clear();
-			contacts.UnionWith(now);
+			contacts = now;
 		}
 
 		/// <summary>Sends one contact message to both sides, as the physics engine does.</summary>
