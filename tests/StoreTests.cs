@@ -77,6 +77,10 @@ public class StoreTests
 		EngineHost.Run(11f);
 		Assert.Equal(3, GoogleIAB.queries.Count);
 		Assert.False(StoreManager.isProductOkLoaded());
+		Application.internetReachability = NetworkReachability.NotReachable;
+		EngineHost.Run(11f);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Assert.Equal(3, GoogleIAB.queries.Count);
 
 		GoogleIAB.unavailable = false;
 		EngineHost.Run(5f);
