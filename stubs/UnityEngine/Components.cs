@@ -175,12 +175,6 @@ namespace UnityEngine
 			return parameters.TryGetValue(name, out v) && v is bool && (bool)v;
 		}
 
-		public int GetInteger(string name)
-		{
-			object v;
-			return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0;
-		}
-
 		public float GetLayerWeight(int layer)
 		{
 			float w;

@@ -324,16 +324,9 @@ namespace UnityEngine
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		public void Translate(float x, float y, float z)
 		{
 			localPosition += new Vector3(x, y, z);
-		}
-
-		public void Translate(Vector3 v)
-		{
-			localPosition += v;
 		}
 
 		public void Rotate(Vector3 eulerAngles)
