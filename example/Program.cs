@@ -14,15 +14,7 @@ public static class Program
 		Host.NewDevice(prefs);
 		EngineHost.Run(1);
 
-		Host.Tap("PlayButton");
-		EngineHost.Run(0.5f);
-		if (EtceteraAndroid.alertButtons.Contains("Li e Concordo"))
-		{
-			Console.WriteLine("[player] agrees to the privacy policy");
-			EtceteraAndroid.PressAlertButton("Li e Concordo");
-		}
-		EngineHost.Run(0.5f);
-
+		Play();
 		PlayRun();
 		EngineHost.Run(1);
 
@@ -32,6 +24,19 @@ public static class Program
 		Application.Quit();
 		Host.server.Dispose();
 		return Application.loadedLevelName == "GameScene" ? 1 : 0;
+	}
+
+	/// <summary>Play from the main menu, agreeing to the privacy policy when it is asked.</summary>
+	public static void Play()
+	{
+		Host.Tap("PlayButton");
+		EngineHost.Run(0.2f);
+		if (EtceteraAndroid.alertButtons.Contains("Li e Concordo"))
+		{
+			Console.WriteLine("[player] agrees to the privacy policy");
+			EtceteraAndroid.PressAlertButton("Li e Concordo");
+		}
+		EngineHost.Run(0.2f);
 	}
 
 	/// <summary>Frames of a run, with a swipe every few seconds, until the end scene loads.</summary>

@@ -26,20 +26,11 @@ public static class Device
 		EngineHost.Run(0.5f);
 	}
 
-	/// <summary>Play from the main menu, agreeing to the privacy policy when it is asked.</summary>
-	public static void Play()
-	{
-		Host.Tap("PlayButton");
-		EngineHost.Run(0.2f);
-		if (EtceteraAndroid.alertButtons.Contains("Li e Concordo")) EtceteraAndroid.PressAlertButton("Li e Concordo");
-		EngineHost.Run(0.2f);
-	}
-
 	/// <summary>A new device in GameScene, once the intro is over.</summary>
 	public static void StartRun()
 	{
 		NewDevice();
-		Play();
+		Program.Play();
 		EngineHost.Run(3.5f);
 	}
 }

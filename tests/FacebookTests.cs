@@ -111,7 +111,7 @@ public class FacebookTests
 		Device.NewDevice();
 		Friends(100);
 		LogIn();
-		Device.Play();
+		Program.Play();
 		Run.QuietTrack();
 		EngineHost.Run(3.5f);
 		Assert.True(Host.Find("FriendHud").activeSelf);

@@ -23,7 +23,7 @@ public class MenuTests
 
 		Device.Relaunch();
 		Assert.False(ApplicationController.instance.GetMusicOn());
-		Device.Play();
+		Program.Play();
 		Assert.Null(Host.Find("AudioManager SFX"));
 		Assert.True(Run.Audio.bgMusic.mute);
 		Assert.True(Run.Audio.hit.mute && Run.Audio.thunder.mute);

@@ -61,7 +61,7 @@ public class PowerUpTests
 	{
 		Device.NewDevice();
 		ApplicationController.instance.SetMagnetPowerUp(3);
-		Device.Play();
+		Program.Play();
 		EngineHost.Run(3.5f);
 		Run.QuietTrack();
 		float speed = Run.Control.actualSpeed;
@@ -161,7 +161,7 @@ public class PowerUpTests
 	{
 		Device.NewDevice();
 		ApplicationController.instance.SetRaioPowerUp(2);
-		Device.Play();
+		Program.Play();
 		Run.QuietTrack();
 		EngineHost.Run(3.5f);
 		Assert.Equal(2, Run.Player.playerPointsMultiplier);

@@ -9,7 +9,7 @@ public class RunTests
 	public void TheIntroHandsOverToTheRunAndPointsTickAsTheSpeedFollowsItsCurve()
 	{
 		Device.NewDevice();
-		Device.Play();
+		Program.Play();
 		Run.QuietTrack();
 		Assert.True(Run.Control.startScene);
 		Assert.False(Run.Player.basicFsm.Active);

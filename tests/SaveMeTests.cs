@@ -17,7 +17,7 @@ public class SaveMeTests
 	{
 		Device.NewDevice();
 		ApplicationController.instance.IncSpecialCoinCount(3);
-		Device.Play();
+		Program.Play();
 		EngineHost.Run(3.5f);
 		Run.QuietTrack();
 		Die();
@@ -48,7 +48,7 @@ public class SaveMeTests
 		Device.NewDevice();
 		PlayerPrefs.SetString("char", "CaveGirl");
 		PlayerPrefs.SetInt("totalStars", 10);
-		Device.Play();
+		Program.Play();
 		Run.QuietTrack();
 		EngineHost.Run(6f);
 		Run.Star(false, false, 0, 0);
@@ -77,7 +77,7 @@ public class SaveMeTests
 		Device.NewDevice();
 		ApplicationController.instance.IncSpecialCoinCount(1);
 		ApplicationController.instance.SetRecord(100000);
-		Device.Play();
+		Program.Play();
 		EngineHost.Run(3.5f);
 		Die();
 		Assert.Equal("5", Host.Get<TextMesh>("Timer").text);

@@ -7,7 +7,7 @@ public class StartTests
 	public void ConsentAndPlayLeadThroughARunToTheEndScene()
 	{
 		Device.NewDevice();
-		Device.Play();
+		Program.Play();
 		Assert.Equal("GameScene", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("Policy"));
 		Assert.True(Host.Get<AudioSource>("AudioManager SFX").isPlaying);
@@ -26,7 +26,7 @@ public class StartTests
 	public void ASecondLaunchReadsThePrefsBackAndPlaysWithoutTheAlert()
 	{
 		Device.NewDevice();
-		Device.Play();
+		Program.Play();
 		Device.Relaunch();
 		EtceteraAndroid.shown.Clear();
 

@@ -124,7 +124,7 @@ public class StoreTests
 		Host.Tap("PimentaBuy");
 		Application.LoadLevel("MainMenu");
 		EngineHost.Run(0.2f);
-		Device.Play();
+		Program.Play();
 		EngineHost.Run(3.5f);
 		Run.QuietTrack();
 
