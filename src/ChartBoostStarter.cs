@@ -36,7 +36,8 @@ public class ChartBoostStarter : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Each call counts one run back at the main menu; the count starts again when an ad shows.
+	/// Shows once deathsToShow runs have ended since the last ad (SaveMeButton counts each); the
+	/// count starts again when an ad shows.
 	/// </summary>
 	public static bool ShouldShowAtMainMenu()
 	{
@@ -45,7 +46,6 @@ public class ChartBoostStarter : MonoBehaviour
 			return false;
 		}
 		
-		ApplicationController.instance.IncDeathCount();
 		if(ApplicationController.instance.GetDeathCount() < instance.deathsToShow)
 		{
 			return false;

@@ -64,6 +64,8 @@ public class FreeCoinsController : MonoBehaviour {
 				
 				callPostFacebook = false;				
 				
+				LogEvents.logFreeMoneyPost();
+				
 				ItemFreeCoinBehaviour[] itemsBehaviour = GetComponentsInChildren<ItemFreeCoinBehaviour>();
 				foreach (ItemFreeCoinBehaviour behaviour in itemsBehaviour) {
 					behaviour.Refresh();
@@ -115,6 +117,7 @@ public class FreeCoinsController : MonoBehaviour {
 				totalStars += valueFollowTwitter;
 				PlayerPrefs.SetInt("totalStars",totalStars);
 				PlayerPrefs.SetInt("FollowTwitter",1);
+				LogEvents.logFreeMoneyFollow();
 				Application.OpenURL(urlToFollow);
 			} else if (Application.internetReachability == NetworkReachability.NotReachable) {
 				EtceteraBindingZalvedor.showAlertWithTitleMessageAndButton("Notice", "Can not connect...", "Ok", string.Empty );
@@ -141,8 +144,17 @@ public class FreeCoinsController : MonoBehaviour {
 			}
 			break;
 		case typeFreeCoin.AddFriend:
-			if (!this.HasInviteFriends()) {
+			if (!this.HasInviteFriends() && (Application.internetReachability != NetworkReachability.NotReachable)) {
+				// No callback confirms an invite, so the reward is given when the dialog opens.
+				((FacebookController) FindObjectOfType(typeof(FacebookController))).InvitePlayer();
+				int totalStars = PlayerPrefs.GetInt("totalStars");
+				totalStars += valueAddFriend;
+				PlayerPrefs.SetInt("totalStars",totalStars);
+				PlayerPrefs.SetInt("InviteFriends",1);
 				
+				LogEvents.logFreeMoneyInvite();
+			} else if (Application.internetReachability == NetworkReachability.NotReachable) {
+				EtceteraBindingZalvedor.showAlertWithTitleMessageAndButton("Notice", "Can not connect...", "Ok", string.Empty );
 			}
 			break;
 		case typeFreeCoin.Aarki:

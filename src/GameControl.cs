@@ -379,8 +379,10 @@ public class GameControl : MonoBehaviour {
 		//end the game Logic
 		gameEnded = true;
 		
-		// The invincibility flag is cleared by hand because its coroutine was just cancelled.
+		// The invincibility and curve flags are cleared by hand because their coroutines were just
+		// cancelled.
 		kiteInvencible = false;
+		canChangeCurve = true;
 		
 		// Keeps the sky scroll speed from before it is zeroed.
 		tmpOffset = skyPlane.offsetSpeedX;
@@ -755,9 +757,11 @@ public class GameControl : MonoBehaviour {
 		//GET NORMAL SPEED
 		if(!speedingUp){
 			// Normal speed is captured only on the first pickup, so stacked pickups don't bake
-			// SpeedupPower into it.
+			// SpeedupPower into it. LevelTime is stopped so the ramp can't overwrite it;
+			// StopSpeedUp restarts it.
 			normalSpeed = actualSpeed;
 			actualSpeed += SpeedupPower;
+			StopCoroutine("LevelTime");
 		}
 		
 		//KILL CORRUTINE
@@ -779,6 +783,10 @@ public class GameControl : MonoBehaviour {
 	}
 	
 	public void StopSpeedUp () {
+		
+		// Only a running pepper gives the ramp back, so StopPowerUp can't start a second one.
+		if(speedingUp)
+			StartCoroutine("LevelTime");
 		
 		speedingUp = false;
 		
@@ -843,7 +851,7 @@ public class GameControl : MonoBehaviour {
 	
 	public void StopBoost () {
 		
-		player.playerPointsMultiplier = 1;
+		player.playerPointsMultiplier = PlayerPrefs.GetInt("Multiplicador");
 		
 		player.selectedEnemy.SetActive(true);
 		

@@ -119,6 +119,7 @@ public class SaveMeButton : MonoBehaviour
 		ApplicationController.instance.SetMatchPoints (gameControl.points); 
 		ApplicationController.instance.SetMatchCoins (player.coinsCount);
 		ApplicationController.instance.SetTotalStars (player.coinsCount + ApplicationController.instance.GetTotalStars ());
+		ApplicationController.instance.IncDeathCount ();
 
 		// Only a strictly higher score counts as a record.
 		if (gameControl.points > ApplicationController.instance.GetRecord ()) {

@@ -76,6 +76,7 @@ public class PowerUpTests
 		EngineHost.Run(2f);
 		Assert.InRange(Run.Control.speedupHud.planeMeshBar.transform.localScale.x, 0.5f, 0.65f);
 		Assert.InRange(Camera.main.fieldOfView, 85f, 90f);
+		Assert.Equal(speed + 10, Run.Control.actualSpeed, 3);
 
 		EngineHost.Run(3.2f);
 		Assert.False(Run.Control.speedingUp);
@@ -86,6 +87,11 @@ public class PowerUpTests
 		EngineHost.Run(4f);
 		Assert.False(Run.Control.isMagnet);
 		Assert.False(Run.Control.magnetHud.gameObject.activeSelf);
+		Assert.True(Run.Control.actualSpeed > speed);
+		Run.Control.StopPowerUp();
+		float time = Run.Control.timeGame;
+		EngineHost.Run(2f);
+		Assert.Equal(time + 2, Run.Control.timeGame);
 	}
 
 	[Fact]
@@ -161,6 +167,7 @@ public class PowerUpTests
 	{
 		Device.NewDevice();
 		ApplicationController.instance.SetRaioPowerUp(2);
+		PlayerPrefs.SetInt("Multiplicador", 3);
 		Program.Play();
 		Run.QuietTrack();
 		EngineHost.Run(3.5f);
@@ -179,7 +186,7 @@ public class PowerUpTests
 		Assert.Equal(speed, Run.Control.actualSpeed, 3);
 		Assert.True(Run.Player.basicFsm.Active && Run.Player.jumpFsm.Active);
 		Assert.Equal(1f, Run.Player.selectedCharacter.GetComponent<Animator>().speed);
-		Assert.Equal(1, Run.Player.playerPointsMultiplier);
+		Assert.Equal(3, Run.Player.playerPointsMultiplier);
 		Assert.Equal(1, ApplicationController.instance.GetRaioPowerUp());
 	}
 }

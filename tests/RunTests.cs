@@ -38,6 +38,7 @@ public class RunTests
 		int before = Run.Control.points;
 		EngineHost.Run(1f);
 		int normal = Run.Control.points - before;
+		float speed = Run.Control.actualSpeed;
 
 		Run.Control.StartSpeedup();
 		EngineHost.Run(0.2f);
@@ -46,7 +47,8 @@ public class RunTests
 		int fast = Run.Control.points - before;
 
 		Assert.Equal(0, normal % 3);
-		Assert.InRange(fast, normal * 3 / 2, normal * 5 / 2);
+		float faster = 2 * Run.Control.actualSpeed / speed;
+		Assert.InRange(fast, normal * faster * 0.8f, normal * faster * 1.2f);
 	}
 
 	[Fact]

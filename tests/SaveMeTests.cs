@@ -4,7 +4,7 @@ using Xunit;
 /// <summary>Job 8: save me for totems, or the end of the run.</summary>
 public class SaveMeTests
 {
-	private static void Die()
+	public static void Die()
 	{
 		GameObject wall = Run.Place("BlockDie", 0, 0.5f, 0, false);
 		EngineHost.Contact(Run.Player.collider, wall.collider, "Enter");
@@ -40,6 +40,20 @@ public class SaveMeTests
 		Host.Tap("SaveMeButton");
 		Assert.Equal(0, ApplicationController.instance.GetSpecialCoinCount());
 		Assert.Equal("GameScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ACurveChangedJustBeforeADeathCanChangeAgainAfterTheSave()
+	{
+		Device.NewDevice();
+		ApplicationController.instance.IncSpecialCoinCount(1);
+		Program.Play();
+		EngineHost.Run(3.5f);
+		Run.QuietTrack();
+		Run.Control.StartChangeCurve();
+		Die();
+		Host.Tap("SaveMeButton");
+		Assert.True(Run.Control.canChangeCurve);
 	}
 
 	[Fact]

@@ -40,6 +40,7 @@ public class ServicesTests
 		OpenFreeStars();
 		Host.Tap("Free_Twitter");
 		Assert.Equal(200, Stars);
+		Assert.Contains("FreeMoneyTwitterFollow", FlurryAndroid.logged);
 		Assert.Contains("https://social.example/dinogame", EngineHost.OpenedUrls);
 		Host.Tap("Free_Twitter");
 		Assert.Equal(200, Stars);
@@ -48,6 +49,7 @@ public class ServicesTests
 		Assert.StartsWith("stream.publish: ", FacebookAndroid.dialogs[0]);
 		EngineHost.Run(3.5f);
 		Assert.Equal(500, Stars);
+		Assert.Contains("FreeMoneyFacebookPost", FlurryAndroid.logged);
 		Host.Tap("Free_Post");
 		EngineHost.Run(3.5f);
 		Assert.Equal(500, Stars);
@@ -57,6 +59,19 @@ public class ServicesTests
 		Host.Tap("Free_Post");
 		EngineHost.Run(3.5f);
 		Assert.Equal(800, Stars);
+	}
+
+	[Fact]
+	public void AnInviteShowsFacebooksDialogAndIsPaidOnce()
+	{
+		OpenFreeStars();
+		Host.Tap("Free_AddFriend");
+		Host.Tap("Free_AddFriend");
+		Assert.Equal(100, Stars);
+		Assert.Single(FacebookAndroid.dialogs);
+		Assert.StartsWith("apprequests: ", FacebookAndroid.dialogs[0]);
+		Assert.Contains("FreeMoneyInviteFriend", FlurryAndroid.logged);
+		Assert.True(Host.Get<ItemFreeCoinBehaviour>("Free_AddFriend").checkObject.activeSelf);
 	}
 
 	[Fact]
@@ -88,9 +103,10 @@ public class ServicesTests
 		Host.Tap("Free_Like");
 		Host.Tap("Free_Twitter");
 		Host.Tap("Free_Aarki");
+		Host.Tap("Free_AddFriend");
 		EngineHost.Run(3.5f);
 
-		Assert.Equal(3, EtceteraAndroid.shown.FindAll(s => s == "alert: Notice: Can not connect...").Count);
+		Assert.Equal(4, EtceteraAndroid.shown.FindAll(s => s == "alert: Notice: Can not connect...").Count);
 		Assert.Equal(0, Stars);
 	}
 
@@ -204,15 +220,26 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void AnInterstitialShowsEveryThirdMainMenuUnlessAdsWereRemoved()
+	public void AnInterstitialShowsAtTheMainMenuAfterEveryThirdDeathUnlessAdsWereRemoved()
 	{
 		Device.NewDevice();
 		Assert.Equal(new[] { "init YOUR_CHARTBOOST_APP_ID", "cache interstitial" }, ChartboostAndroid.calls.ToArray());
-		Application.LoadLevel("MainMenu");
-		EngineHost.Run(0.1f);
-		Application.LoadLevel("MainMenu");
-		EngineHost.Run(0.1f);
-		Assert.Contains("show interstitial", ChartboostAndroid.calls);
+		for (int i = 0; i < 3; i++)
+		{
+			Application.LoadLevel("MainMenu");
+			EngineHost.Run(0.1f);
+		}
+		Assert.DoesNotContain("show interstitial", ChartboostAndroid.calls);
+		for (int i = 0; i < 3; i++)
+		{
+			Program.Play();
+			EngineHost.Run(3.5f);
+			SaveMeTests.Die();
+			EngineHost.Run(6f);
+			Application.LoadLevel("MainMenu");
+			EngineHost.Run(0.1f);
+			Assert.Equal(i == 2, ChartboostAndroid.calls.Contains("show interstitial"));
+		}
 		Assert.Contains("ChartBoost ChartBoost=OnMainMenu", FlurryAndroid.logged);
 
 		ChartboostAndroid.calls.Clear();
