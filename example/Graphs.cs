@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// What the GameScene's PlayMaker graphs do on the device, played by the host: the lane and jump
-/// states move the player, a crawl stands up after a while, and a boost (the player's graphs stopped
-/// during the run) ends after boostTime with GameControl.StopBoost. Swipes are the player's touches sent as FSM events.
+/// states move the player (a settled lane state brings x to its lane), a crawl stands up after a
+/// while, and a boost ends boostTime after the camera's graph entered its boost state (after a
+/// death, once the player is saved), with GameControl.StopBoost. Swipes are the player's touches sent as FSM events.
 /// </summary>
 public class Graphs : MonoBehaviour
 {
@@ -15,6 +16,7 @@ public class Graphs : MonoBehaviour
 
 	private PlayerBehaviour player;
 	private GameControl control;
+	private PlayMakerFSM camera;
 	private float crawling;
 	private float boosting;
 
@@ -22,6 +24,7 @@ public class Graphs : MonoBehaviour
 	{
 		player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerBehaviour>();
 		control = GameObject.FindGameObjectWithTag("GameControl").GetComponent<GameControl>();
+		camera = Camera.main.transform.parent.GetComponent<PlayMakerFSM>();
 	}
 
 	/// <summary>swipe_left and swipe_right go to the lane graph, swipe_up and swipe_down to the jump graph.</summary>
@@ -39,6 +42,12 @@ public class Graphs : MonoBehaviour
 		string lane = player.basicFsm.ActiveStateName;
 		if (lane == "GOING_RIGHT" || lane == "GOING_LM") p.x += laneSpeed * Time.deltaTime;
 		if (lane == "GOING_LEFT" || lane == "GOING_RM") p.x -= laneSpeed * Time.deltaTime;
+		if (player.basicFsm.Active && !lane.StartsWith("GOING"))
+		{
+			float step = laneSpeed * Time.deltaTime;
+			float to = lane == "LEFT" ? player.leftLimit : lane == "RIGHT" ? player.rightLimit : 0;
+			p.x += System.Math.Max(-step, System.Math.Min(step, to - p.x));
+		}
 
 		string jump = player.jumpFsm.ActiveStateName;
 		if (jump == "JUMPING")
@@ -54,7 +63,7 @@ public class Graphs : MonoBehaviour
 		if (crawling > crawlTime) player.jumpFsm.Fsm.Event("stand");
 		t.localPosition = p;
 
-		boosting = !player.basicFsm.Active && !control.startScene && !control.gameEnded ? boosting + Time.deltaTime : 0;
-		if (boosting > boostTime) control.StopBoost();
+		boosting = camera.ActiveStateName == "boost" ? boosting + Time.deltaTime : 0;
+		if (boosting > boostTime && !control.gameEnded) control.StopBoost();
 	}
 }

@@ -15,7 +15,7 @@ public static class Host
 {
 	public static StudioServer server;
 
-	/// <summary>A launch of the game: the engine starts over and loads MainMenu.</summary>
+	/// <summary>A launch of the game: the engine starts over, loads Loader and, a frame later, MainMenu.</summary>
 	public static void Launch(string prefsPath)
 	{
 		if (server == null)
@@ -26,6 +26,8 @@ public static class Host
 		EngineHost.Launch(prefsPath);
 		NewProcess();
 		Scenes.RegisterAll();
+		Application.LoadLevel("Loader");
+		EngineHost.Frame(1f / 30f);
 		Application.LoadLevel("MainMenu");
 	}
 
@@ -61,9 +63,7 @@ public static class Host
 		FlurryAndroid.logged.Clear();
 		ChartboostAndroid.calls.Clear();
 		AarkiAndroid.balances.Clear();
-		GoogleIAB.unavailable = false;
-		GoogleIAB.queries.Clear();
-		GoogleIAB.consumed.Clear();
+		GoogleIAB.Reset();
 		if (server != null)
 		{
 			server.posts.Clear();
@@ -103,6 +103,19 @@ public static class Host
 	public static void Tap(string name)
 	{
 		Find(name).GetComponent<Gesture>().Tap();
+	}
+
+	/// <summary>The device's back key, for one frame.</summary>
+	public static void Back()
+	{
+		EngineHost.KeysDown.Add(KeyCode.Escape);
+		EngineHost.Frame(1f / 30f);
+	}
+
+	/// <summary>How many live objects at the top of the hierarchy hold a T.</summary>
+	public static int Count<T>() where T : Component
+	{
+		return Array.FindAll(EngineHost.Roots(), go => go.GetComponent<T>() != null).Length;
 	}
 
 	public static T Get<T>(string name)

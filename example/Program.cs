@@ -3,8 +3,9 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The start: launches the game on a new device, agrees to the privacy policy, plays one run from
-/// the main menu to the end screen and prints it, a line a second.
+/// The start: launches the game on a new device and plays a session as a player would: the store,
+/// the privacy policy agreed, one run printed a line a second, the record and end screens, the
+/// main menu again, the leaderboard and the settings.
 /// </summary>
 public static class Program
 {
@@ -12,6 +13,19 @@ public static class Program
 	{
 		string prefs = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "runner-example.prefs");
 		Host.NewDevice(prefs);
+		bool ended = Session();
+		Application.Quit();
+		Host.server.Dispose();
+		return ended ? 0 : 1;
+	}
+
+	/// <summary>The session, from the main menu after a launch; true when the run ended.</summary>
+	public static bool Session()
+	{
+		EngineHost.Run(1);
+		Host.Tap("StoreButton");
+		EngineHost.Run(1);
+		Host.Back();
 		EngineHost.Run(1);
 
 		Play();
@@ -21,9 +35,16 @@ public static class Program
 		ApplicationController app = ApplicationController.instance;
 		Console.WriteLine("run over: scene " + Application.loadedLevelName + ", match points " + app.GetMatchPoints()
 			+ ", match stars " + app.GetMatchCoins() + ", total stars " + app.GetTotalStars() + ", record " + app.GetRecord());
-		Application.Quit();
-		Host.server.Dispose();
-		return Application.loadedLevelName == "GameScene" ? 1 : 0;
+		bool ended = Application.loadedLevelName != "GameScene";
+		foreach (string button in new string[] { "ContinueButton", "MenuButton", "LeaderboardButton", null, "SettingsButton", null })
+		{
+			if (button == null) Host.Back();
+			else Host.Tap(button);
+			EngineHost.Run(1);
+		}
+		Console.WriteLine("session over: scene " + Application.loadedLevelName + ", " + Host.Count<ApplicationController>() + " ApplicationController, "
+			+ Host.Count<FacebookController>() + " FacebookController, " + Host.Count<AskForReview>() + " AskForReview, errors " + EngineHost.Errors.Count);
+		return ended;
 	}
 
 	/// <summary>Play from the main menu, agreeing to the privacy policy when it is asked.</summary>

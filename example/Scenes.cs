@@ -10,6 +10,7 @@ public static class Scenes
 {
 	public static void RegisterAll()
 	{
+		EngineHost.RegisterScene("Loader", Loader);
 		EngineHost.RegisterScene("MainMenu", MainMenu);
 		EngineHost.RegisterScene("GameScene", GameScene);
 		EngineHost.RegisterScene("NewHighscore", NewHighscore);
@@ -79,9 +80,10 @@ public static class Scenes
 		return new Texture2D(4, 4);
 	}
 
-	// ------------------------------------------------------------------ MainMenu
+	// ------------------------------------------------------------------ Loader
 
-	public static void MainMenu()
+	/// <summary>The first scene of a launch: the controllers that keep themselves across scenes.</summary>
+	public static void Loader()
 	{
 		PlatformManager platform = Add<PlatformManager>("PlatformManager");
 		platform.selectedCategory = Category.GamesAndroid;
@@ -91,19 +93,26 @@ public static class Scenes
 		app.minTimeToOpenEgg = 1;
 		app.maxTimeToOpenEgg = 3;
 
-		Add<PlayerPrefsBehaviour>("PlayerPrefs");
-
 		FacebookController fb = Add<FacebookController>("FacebookController");
 		fb.faceNotFound = Blank();
 
-		GameObject play = Make("PlayButton");
-		play.AddComponent<TapGesture>();
-		ButtonPlayMainManuBehaviour button = play.AddComponent<ButtonPlayMainManuBehaviour>();
-		button.logo = Logo(play);
-		button.buttonUp = Blank();
-		button.buttonDown = Blank();
-		button.loadSceneName = "GameScene";
-		button.soundPress = new AudioClip();
+		AskForReview review = Add<AskForReview>("AskForReview");
+		review.minutesBeforePrompt = 30;
+		review.minutesBetweenPrompt = 24 * 60;
+		review.startLocked = true;
+		review.storeID_Android = "com.studio.runner";
+		review.storeID_IOS = "123456789";
+	}
+
+	// ------------------------------------------------------------------ MainMenu
+
+	public static void MainMenu()
+	{
+		Add<PlayerPrefsBehaviour>("PlayerPrefs");
+
+		SceneButton("PlayButton", null, "GameScene").soundPress = new AudioClip();
+		SceneButton("SettingsButton", null, "Settings_Uga");
+		SceneButton("LeaderboardButton", null, "leaderboard");
 
 		GoToStoreButton store = Button("StoreButton").AddComponent<GoToStoreButton>();
 		store.charName = "CaveMan";
@@ -118,7 +127,7 @@ public static class Scenes
 		Services();
 	}
 
-	/// <summary>The main menu's services: analytics, ads, the offer wall, the review prompt, the questionnaire's pop-up.</summary>
+	/// <summary>The main menu's services: analytics, ads, the offer wall, the questionnaire's pop-up.</summary>
 	private static void Services()
 	{
 		FlurryManagerZalvedor flurry = Add<FlurryManagerZalvedor>("Flurry");
@@ -135,14 +144,6 @@ public static class Scenes
 		AarkiStarter.ConfigAarki offers = new AarkiStarter.ConfigAarki();
 		offers.categoryToUseForBuild = Category.GamesAndroid;
 		aarki.configs = new AarkiStarter.ConfigAarki[] { offers };
-		Add<AarkiListener>("AarkiListener");
-
-		AskForReview review = Add<AskForReview>("AskForReview");
-		review.minutesBeforePrompt = 30;
-		review.minutesBetweenPrompt = 24 * 60;
-		review.startLocked = true;
-		review.storeID_Android = "com.studio.runner";
-		review.storeID_IOS = "123456789";
 
 		FormPopController pop = Add<FormPopController>("FormPopController");
 		GameObject window = Make("WindowFormPopUp");
@@ -151,6 +152,17 @@ public static class Scenes
 		MessageButton("FormGo", window, "MSGGotoFormScene");
 		pop.windowFormPopUpPrefab = EngineHost.Prefab(window);
 		Add<FormPopCheck>("FormPopCheck").formPopControllerPrefab = EngineHost.Prefab(pop.gameObject);
+	}
+
+	/// <summary>A button that loads a scene, once the privacy policy is agreed.</summary>
+	public static ButtonPlayMainManuBehaviour SceneButton(string name, GameObject parent, string scene)
+	{
+		ButtonPlayMainManuBehaviour button = Button(name, parent).AddComponent<ButtonPlayMainManuBehaviour>();
+		button.logo = button.transform.GetComponentInChildren<MeshRenderer>().gameObject;
+		button.buttonUp = Blank();
+		button.buttonDown = Blank();
+		button.loadSceneName = scene;
+		return button;
 	}
 
 	public static ButtonSendMessage MessageButton(string name, GameObject parent, string message)
@@ -279,6 +291,9 @@ public static class Scenes
 
 		SendFeedBackController feedback = Add<SendFeedBackController>("Feedback");
 		feedback.bgMail = Make("MailBox", feedback.gameObject);
+		toggles.Add(MessageButton("FeedbackButton", feedback.gameObject, "Show").gameObject);
+		MessageButton("SendMail", feedback.bgMail, "Send");
+		MessageButton("CloseMail", feedback.bgMail, "Close");
 		feedback.objectsToHide = toggles.ToArray();
 		feedback.minCharactersToSend = 10;
 		feedback.toAddress = "feedback@studio.example";
@@ -397,7 +412,7 @@ public static class Scenes
 		gift.specialDinoID = Dinos - 1;
 		gift.texto = Text("Prize", gift.gameObject);
 		gift.soundFX = Add<AudioSource>("Sound", gift.gameObject);
-		gift.touch = Make("TouchToContinue", gift.gameObject);
+		gift.touch = SceneButton("TouchToContinue", gift.gameObject, "MainMenu").gameObject;
 		gift.timeToWait = 3;
 		gift.touchTimeScale = Button("SpeedUp", Make("SpeedUpArea")).AddComponent<TimeScaleTouch>();
 		gift.eggTop = Make("EggTop", gift.gameObject);
@@ -806,7 +821,8 @@ public static class Scenes
 		fsm.Fsm.AddTransition("boost", "go_up", "up");
 		fsm.Fsm.Start();
 
-		GameObject cam = Make("Main Camera", rig, "MainCamera");
+		GameObject cam = Make("Main Camera", rig, 0, 0, 0);
+		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		cam.AddComponent<Animation>();
 		Box(cam, 1, 1, 1, false);
@@ -837,18 +853,20 @@ public static class Scenes
 		LevelBlocksNew level = Add<LevelBlocksNew>("Level");
 		level.maxActiveBlocks = 6;
 		level.hardProbability = 0.3f;
-		level.initialBlock = new Block[] { TrackBlock(level.gameObject, "Initial", Block.Dificulty.initial, null, 0) };
-		level.boostBlock = TrackBlock(level.gameObject, "Boost", Block.Dificulty.boost, null, 0);
+		level.initialBlock = new Block[] { TrackBlock(level.gameObject, "Initial", Block.Dificulty.initial, null, 0, false) };
+		level.boostBlock = TrackBlock(level.gameObject, "Boost", Block.Dificulty.boost, null, 0, false);
+		// The boost's stretch has no obstacle: its intro and its boostTime at boostPower cover about 230 units.
+		for (int p = 3; p < 24; p++) Make("Piece" + p, level.boostBlock.gameObject, 0, 0, p * 10).AddComponent<BlockPiece>();
 		string[] easy = { "Block", "Creep", "Block", "Box" };
-		for (int i = 0; i < easy.Length; i++) TrackBlock(level.gameObject, "Easy" + i, Block.Dificulty.easy, easy[i], i % 3 - 1);
-		for (int i = 0; i < 3; i++) TrackBlock(level.gameObject, "Hard" + i, Block.Dificulty.hard, "BlockDie", i - 1);
+		for (int i = 0; i < easy.Length; i++) TrackBlock(level.gameObject, "Easy" + i, Block.Dificulty.easy, easy[i], i % 3 - 1, i % 2 == 0);
+		for (int i = 0; i < 3; i++) TrackBlock(level.gameObject, "Hard" + i, Block.Dificulty.hard, "BlockDie", i - 1, i % 2 == 0);
 	}
 
 	/// <summary>
 	/// A block of three pieces along z: a row of stars in each lane, an obstacle of the given tag
-	/// in a lane, a totem, a gift, a kite, a jackpot and a camera zone.
+	/// in a lane, a totem, a gift, a kite or a jackpot, and a camera zone.
 	/// </summary>
-	private static Block TrackBlock(GameObject level, string name, Block.Dificulty dificulty, string obstacle, int lane)
+	private static Block TrackBlock(GameObject level, string name, Block.Dificulty dificulty, string obstacle, int lane, bool kite)
 	{
 		GameObject go = Make(name, level);
 		Block block = go.AddComponent<Block>();
@@ -868,12 +886,18 @@ public static class Scenes
 		Star(go, 0, 1, 28, true, false, 0.3f);
 		Star(go, RightLimit, 1, 28, false, true, 0.3f);
 
-		KiteBehaviour kite = Make("KitePickup", go, -RightLimit, 1, 18).AddComponent<KiteBehaviour>();
-		Box(kite.gameObject, 1, 1, 1, true);
-		kite.model = Make("Model", kite.gameObject);
-		JackPotBehaviour jackPot = Make("JackPotPickup", go, RightLimit, 1, 18).AddComponent<JackPotBehaviour>();
-		Box(jackPot.gameObject, 1, 1, 1, true);
-		jackPot.model = Make("Model", jackPot.gameObject);
+		if (kite)
+		{
+			KiteBehaviour pickup = Make("KitePickup", go, -RightLimit, 1, 18).AddComponent<KiteBehaviour>();
+			Box(pickup.gameObject, 1, 1, 1, true);
+			pickup.model = Make("Model", pickup.gameObject);
+		}
+		else
+		{
+			JackPotBehaviour jackPot = Make("JackPotPickup", go, RightLimit, 1, 18).AddComponent<JackPotBehaviour>();
+			Box(jackPot.gameObject, 1, 1, 1, true);
+			jackPot.model = Make("Model", jackPot.gameObject);
+		}
 
 		RandomObjects decor = Make("Decor", go, 12, 0, 15).AddComponent<RandomObjects>();
 		decor.objects = new GameObject[] { Make("Tree", decor.gameObject), Make("Rock", decor.gameObject), Make("Bush", decor.gameObject) };
@@ -918,6 +942,7 @@ public static class Scenes
 		record.charGirl = Character("CaveGirl");
 		record.record = Text("Record", record.gameObject);
 		record.recordShadow = Text("RecordShadow", record.gameObject);
+		SceneButton("ContinueButton", null, "End_Game_Uga");
 	}
 
 	public static void EndGame()
@@ -927,6 +952,8 @@ public static class Scenes
 		death.coinsText = Text("MatchStars", death.gameObject);
 		death.waitingFacebook = Make("WaitingFacebook", death.gameObject);
 		Board();
-		ConnectButton();
+		ConnectButton().message.text = "Conectar no Facebook";
+		SceneButton("MenuButton", null, "MainMenu");
+		Add<GoBackOnEscape>("Escape");
 	}
 }

@@ -9,6 +9,7 @@ public class ButtonPlayMainManuBehaviour : MonoBehaviour {
 	public string loadSceneName;
 	public AudioClip soundPress;
 	public string urlPolicy = "http://studio.example/games/privacy.html";
+	private bool askedPolicy = false;
 	
 	// Use this for initialization
 	void Start () {
@@ -31,9 +32,14 @@ public class ButtonPlayMainManuBehaviour : MonoBehaviour {
 		EtceteraAndroidManager.alertButtonClickedEvent -= OnAlertButtonClicked;
 	}
 	
-	// The consent alert's answer: agreeing stores "Policy" and plays, the other button opens the policy.
+	// The consent alert's answer, taken only by the button that asked: agreeing stores "Policy" and
+	// plays, the other button opens the policy.
 	private void OnAlertButtonClicked(string button)
 	{
+		if (!askedPolicy) {
+			return;
+		}
+		askedPolicy = false;
 		if (button == "Li e Concordo") {
 			PlayerPrefs.SetInt("Policy", 1);
 			LoadScene();
@@ -68,6 +74,7 @@ public class ButtonPlayMainManuBehaviour : MonoBehaviour {
 				LoadScene();
 			}
 			else {
+				askedPolicy = true;
 				EtceteraBindingZalvedor.showAlertYesOrNow("Política de Privacidade"," Como jogador você tem que concordar com nossa política de privacidade para poder jogar.", "Li e Concordo","Ler política");
 			}
 			break;

@@ -873,6 +873,8 @@ public class GameControl : MonoBehaviour {
 		// One Raio charge is spent when the boost ends, not when it starts.
 		ApplicationController.instance.SetRaioPowerUp(ApplicationController.instance.GetRaioPowerUp() - 1);
 		
+		// A save during the boost has already restarted the ramp, so it is stopped before it starts.
+		StopCoroutine("LevelTime");
 		StartCoroutine("LevelTime");
 	}
 	

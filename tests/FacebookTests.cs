@@ -96,6 +96,7 @@ public class FacebookTests
 		Device.NewDevice();
 		Load("End_Game_Uga");
 		Assert.False(Host.Find("WaitingFacebook").activeSelf);
+		Assert.Equal("Conectar no Facebook", Host.Get<TextMesh>("Message").text);
 		FacebookAndroid.loginFails = true;
 		Host.Tap("ConnectFacebook");
 		EngineHost.Run(2.2f);
@@ -185,6 +186,9 @@ public class FacebookTests
 		Assert.Equal("Internet não disponível", Host.Get<TextMesh>("Message").text);
 		Host.Tap("ConnectFacebook");
 		EngineHost.Run(0.2f);
+		Assert.False(Fb.loggedIn);
+		Load("MainMenu");
+		LogIn();
 		Assert.False(Fb.loggedIn);
 	}
 

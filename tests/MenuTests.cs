@@ -115,6 +115,7 @@ public class MenuTests
 	public void AGiftFillsANestThatHatchesIntoAPrize()
 	{
 		Device.NewDevice();
+		PlayerPrefs.SetInt("Policy", 1);
 		ApplicationController app = ApplicationController.instance;
 		app.minTimeToOpenEgg = 10;
 		app.maxTimeToOpenEgg = 10;
@@ -149,6 +150,9 @@ public class MenuTests
 		Assert.True(Host.Get<MeshRenderer>("Prize").enabled);
 		Assert.True(Host.Find("TouchToContinue").activeSelf);
 		Assert.False(Host.Find("SpeedUpArea").activeSelf);
+		EngineHost.Frame(1 / 30f);
+		Host.Tap("TouchToContinue");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
 	private static GiftScene OpenGift()
@@ -219,6 +223,10 @@ public class MenuTests
 		EngineHost.KeysDown.Add(KeyCode.Escape);
 		EngineHost.Frame(1 / 30f);
 		Assert.True(EngineHost.QuitRequested);
+		Application.LoadLevel("End_Game_Uga");
+		EngineHost.Run(0.1f);
+		Host.Back();
+		Assert.Equal("MainMenu", Application.loadedLevelName);
 
 		GameObject lone = Scenes.Button("Lone");
 		ButtonSendMessage button = lone.AddComponent<ButtonSendMessage>();

@@ -189,4 +189,46 @@ public class PowerUpTests
 		Assert.Equal(3, Run.Player.playerPointsMultiplier);
 		Assert.Equal(1, ApplicationController.instance.GetRaioPowerUp());
 	}
+
+	[Fact]
+	public void TheBoostsStretchIsClearAndADeathDuringItStillEndsIt()
+	{
+		Device.NewDevice();
+		ApplicationController.instance.SetRaioPowerUp(2);
+		ApplicationController.instance.IncSpecialCoinCount(1);
+		Program.Play();
+		EngineHost.Run(3.5f + 1.5f + 4f);
+		Assert.Equal(3, Run.Player.life);
+		Assert.False(Run.Control.gameEnded);
+
+		SaveMeTests.Die();
+		Host.Tap("SaveMeButton");
+		Run.QuietTrack();
+		EngineHost.Run(1.2f);
+		Assert.Equal(1, Run.Player.playerPointsMultiplier);
+		Assert.True(Run.Player.selectedEnemy.activeSelf);
+		Assert.Equal(1f, Run.Player.selectedCharacter.GetComponent<Animator>().speed);
+		Assert.Equal(1, ApplicationController.instance.GetRaioPowerUp());
+		float time = Run.Control.timeGame;
+		EngineHost.Run(3f);
+		Assert.Equal(time + 3, Run.Control.timeGame);
+	}
+
+	[Fact]
+	public void TheKiteAndTheJackpotBothComeOnTheTrack()
+	{
+		Device.StartRun();
+		bool kite = false, jackPot = false;
+		for (int i = 0; i < 30 * 40 && !(kite && jackPot); i++)
+		{
+			Run.Player.invencible = true;
+			EngineHost.Frame(1 / 30f);
+			foreach (Block block in Run.Level.activeBlocks)
+			{
+				kite |= block.GetComponentInChildren<KiteBehaviour>() != null;
+				jackPot |= block.GetComponentInChildren<JackPotBehaviour>() != null;
+			}
+		}
+		Assert.True(kite && jackPot);
+	}
 }

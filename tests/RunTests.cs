@@ -183,6 +183,12 @@ public class RunTests
 		EngineHost.Run(0.5f);
 		Assert.Equal("MIDDLE", Run.Player.basicFsm.ActiveStateName);
 		Assert.Equal(0f, Run.Player.transform.localPosition.x);
+
+		Graphs.Swipe("swipe_right");
+		EngineHost.Run(0.1f);
+		Run.Player.basicFsm.Fsm.Event("cancel");
+		EngineHost.Run(0.5f);
+		Assert.Equal(0f, Run.Player.transform.localPosition.x);
 	}
 
 	[Fact]
@@ -202,6 +208,7 @@ public class RunTests
 		Assert.True(target.Equals(new Vector4(-curve.x, curve.y, 0, 0)) || target.Equals(new Vector4(curve.x, -curve.y, 0, 0)));
 		Assert.False(Run.Control.canChangeCurve);
 		Assert.Equal("down", Camera.main.transform.parent.GetComponent<PlayMakerFSM>().ActiveStateName);
+		Assert.Equal(Camera.main.transform.parent.position, Camera.main.transform.position);
 		EngineHost.Run(2.9f);
 		Assert.InRange(Run.Control.shader_curve.x - target.x, -1e-4f, 1e-4f);
 		Assert.InRange(Run.Control.shader_curve.y - target.y, -1e-4f, 1e-4f);

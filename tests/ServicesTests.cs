@@ -90,9 +90,8 @@ public class ServicesTests
 		EtceteraAndroid.PressAlertButton("Ok");
 		EngineHost.Run(0.2f);
 		Assert.Equal(1000, Stars);
-		Assert.Contains("alert: Info!: voce conseguiu 1000 golds.", EtceteraAndroid.shown);
-		Assert.Contains("alert: Info!: voce conseguiu 5 golds.", EtceteraAndroid.shown);
-		Assert.True(AarkiAndroid.balances[AarkiStarter.placementID] <= 0);
+		Assert.Single(EtceteraAndroid.shown.FindAll(s => s.StartsWith("alert: Info!")));
+		Assert.Equal(0, AarkiAndroid.balances[AarkiStarter.placementID]);
 	}
 
 	[Fact]
@@ -186,19 +185,25 @@ public class ServicesTests
 		Application.LoadLevel("Settings_Uga");
 		EngineHost.Run(0.1f);
 		SendFeedBackController feedback = Host.Get<SendFeedBackController>("Feedback");
-		feedback.Show();
+		Host.Tap("FeedbackButton");
 		Assert.False(Host.Find("Toggle_music").activeSelf);
 		Assert.True(feedback.bgMail.activeSelf);
+		EngineHost.Frame(1 / 30f);
 
 		feedback.stringEmail = "too short";
-		feedback.Send();
+		Host.Tap("SendMail");
 		Assert.DoesNotContain(EtceteraAndroid.shown, s => s.StartsWith("mail"));
 		Assert.True(Host.Find("Toggle_music").activeSelf);
 
-		feedback.Show();
+		Host.Tap("FeedbackButton");
 		feedback.stringEmail = "Great game, thanks!";
 		EngineHost.Frame(1 / 30f);
-		feedback.Send();
+		Host.Tap("CloseMail");
+		Assert.Equal(string.Empty, feedback.stringEmail);
+		Host.Tap("FeedbackButton");
+		feedback.stringEmail = "Great game, thanks!";
+		EngineHost.Frame(1 / 30f);
+		Host.Tap("SendMail");
 		string mail = EtceteraAndroid.shown.Find(s => s.StartsWith("mail"));
 		Assert.StartsWith("mail to feedback@studio.example: Feedback: Great game, thanks!", mail);
 		Assert.Contains(SystemInfo.deviceModel, mail);

@@ -23,6 +23,18 @@ public class StartTests
 	}
 
 	[Fact]
+	public void ASessionThroughEveryScreenKeepsOneOfEachControllerAndLogsNoError()
+	{
+		Device.NewDevice();
+		Assert.True(Program.Session());
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.Equal(1, Host.Count<ApplicationController>());
+		Assert.Equal(1, Host.Count<FacebookController>());
+		Assert.Equal(1, Host.Count<AskForReview>());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
 	public void ASecondLaunchReadsThePrefsBackAndPlaysWithoutTheAlert()
 	{
 		Device.NewDevice();
@@ -50,5 +62,10 @@ public class StartTests
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal(0, PlayerPrefs.GetInt("Policy"));
 		Assert.Single(EngineHost.OpenedUrls);
+
+		Host.Tap("SettingsButton");
+		EtceteraAndroid.PressAlertButton("Li e Concordo");
+		EngineHost.Run(0.2f);
+		Assert.Equal("Settings_Uga", Application.loadedLevelName);
 	}
 }

@@ -14,6 +14,7 @@ public class StoreTests
 	[Fact]
 	public void StarPacksAreKnownShownAndOnlyAPaidPurchaseAddsItsStars()
 	{
+		GoogleIAB.PayNextPurchase();
 		OpenStore();
 		Assert.Equal("Store", Application.loadedLevelName);
 		Assert.Equal("CaveMan", PlayerPrefs.GetString("charStore"));

@@ -26,7 +26,7 @@ public static class FacebookAndroid
 {
 	private static readonly List<object> permissions = new List<object>();
 	private static bool sessionOpen;
-	/// <summary>Host setting: the next logins fail with loginFailedEvent.</summary>
+	/// <summary>Host setting: the next logins fail with loginFailedEvent, as every login does offline.</summary>
 	public static bool loginFails;
 	/// <summary>Every dialog shown, as "type: parameters".</summary>
 	public static readonly List<string> dialogs = new List<string>();
@@ -69,7 +69,7 @@ public static class FacebookAndroid
 		Debug.Log("[facebook] login asked for " + string.Join(",", requested));
 		EngineHost.Later(delegate
 		{
-			if (loginFails)
+			if (loginFails || Application.internetReachability == NetworkReachability.NotReachable)
 			{
 				FacebookManager.LoginFailed(new P31Error("login failed"));
 				return;

@@ -37,6 +37,15 @@ public static class GoogleIAB
 	public static readonly List<string> consumed = new List<string>();
 	private static bool paysNext;
 
+	/// <summary>Host side: a new device, whose billing answers and pays nothing yet.</summary>
+	public static void Reset()
+	{
+		unavailable = false;
+		queries.Clear();
+		consumed.Clear();
+		paysNext = false;
+	}
+
 	/// <summary>A test's own call: the next purchase is paid.</summary>
 	public static void PayNextPurchase()
 	{
