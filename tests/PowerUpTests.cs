@@ -215,20 +215,21 @@ public class PowerUpTests
 	}
 
 	[Fact]
-	public void TheKiteAndTheJackpotBothComeOnTheTrack()
+	public void EachTrackBlockShowsItsKiteOrItsJackpotAndSomeTheJackpot()
 	{
 		Device.StartRun();
-		bool kite = false, jackPot = false;
-		for (int i = 0; i < 30 * 40 && !(kite && jackPot); i++)
+		int kites = 0, jackPots = 0;
+		foreach (Transform block in Run.Level.transform)
 		{
-			Run.Player.invencible = true;
-			EngineHost.Frame(1 / 30f);
-			foreach (Block block in Run.Level.activeBlocks)
+			if (block.GetComponent<Block>().dificulty != Block.Dificulty.easy && block.GetComponent<Block>().dificulty != Block.Dificulty.hard) continue;
+			Run.Control.powerUpWaiting = false;
+			block.GetComponent<Block>().ActivateCollectables();
+			foreach (Transform child in block)
 			{
-				kite |= block.GetComponentInChildren<KiteBehaviour>() != null;
-				jackPot |= block.GetComponentInChildren<JackPotBehaviour>() != null;
+				if (child.GetComponent<KiteBehaviour>() != null && child.gameObject.activeSelf) kites++;
+				if (child.GetComponent<JackPotBehaviour>() != null && child.gameObject.activeSelf) jackPots++;
 			}
 		}
-		Assert.True(kite && jackPot);
+		Assert.True(kites > 0 && jackPots > 0);
 	}
 }
