@@ -221,7 +221,8 @@ public class PowerUpTests
 		int kites = 0, jackPots = 0;
 		foreach (Transform block in Run.Level.transform)
 		{
-			if (block.GetComponent<Block>().dificulty != Block.Dificulty.easy && block.GetComponent<Block>().dificulty != Block.Dificulty.hard) continue;
+			Block.Dificulty dificulty = block.GetComponent<Block>().dificulty;
+			if (dificulty != Block.Dificulty.easy && dificulty != Block.Dificulty.hard) continue;
 			Run.Control.powerUpWaiting = false;
 			block.GetComponent<Block>().ActivateCollectables();
 			foreach (Transform child in block)
