@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// What the GameScene's PlayMaker graphs do on the device, played by the host: the lane and jump
-/// states move the player (a settled lane state brings x to its lane), a crawl stands up after a
+/// states move the player (a cancelled lane move goes back the other way), a crawl stands up after a
 /// while, and a boost ends boostTime after the camera's graph entered its boost state (after a
 /// death, once the player is saved), with GameControl.StopBoost. Swipes are the player's touches sent as FSM events.
 /// </summary>
@@ -42,12 +42,6 @@ public class Graphs : MonoBehaviour
 		string lane = player.basicFsm.ActiveStateName;
 		if (lane == "GOING_RIGHT" || lane == "GOING_LM") p.x += laneSpeed * Time.deltaTime;
 		if (lane == "GOING_LEFT" || lane == "GOING_RM") p.x -= laneSpeed * Time.deltaTime;
-		if (player.basicFsm.Active && !lane.StartsWith("GOING"))
-		{
-			float step = laneSpeed * Time.deltaTime;
-			float to = lane == "LEFT" ? player.leftLimit : lane == "RIGHT" ? player.rightLimit : 0;
-			p.x += System.Math.Max(-step, System.Math.Min(step, to - p.x));
-		}
 
 		string jump = player.jumpFsm.ActiveStateName;
 		if (jump == "JUMPING")

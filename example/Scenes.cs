@@ -607,16 +607,16 @@ public static class Scenes
 		fsm.StartState = "MIDDLE";
 		fsm.AddTransition("MIDDLE", "swipe_right", "GOING_RIGHT");
 		fsm.AddTransition("GOING_RIGHT", "check", "RIGHT");
-		fsm.AddTransition("GOING_RIGHT", "cancel", "MIDDLE");
+		fsm.AddTransition("GOING_RIGHT", "cancel", "GOING_RM");
 		fsm.AddTransition("RIGHT", "swipe_left", "GOING_RM");
 		fsm.AddTransition("GOING_RM", "check", "MIDDLE");
-		fsm.AddTransition("GOING_RM", "cancel", "RIGHT");
+		fsm.AddTransition("GOING_RM", "cancel", "GOING_RIGHT");
 		fsm.AddTransition("MIDDLE", "swipe_left", "GOING_LEFT");
 		fsm.AddTransition("GOING_LEFT", "check", "LEFT");
-		fsm.AddTransition("GOING_LEFT", "cancel", "MIDDLE");
+		fsm.AddTransition("GOING_LEFT", "cancel", "GOING_LM");
 		fsm.AddTransition("LEFT", "swipe_right", "GOING_LM");
 		fsm.AddTransition("GOING_LM", "check", "MIDDLE");
-		fsm.AddTransition("GOING_LM", "cancel", "LEFT");
+		fsm.AddTransition("GOING_LM", "cancel", "GOING_LEFT");
 		fsm.Start();
 	}
 

@@ -784,9 +784,12 @@ public class GameControl : MonoBehaviour {
 	
 	public void StopSpeedUp () {
 		
-		// Only a running pepper gives the ramp back, so StopPowerUp can't start a second one.
-		if(speedingUp)
+		// Only a running pepper gives the ramp back, so StopPowerUp can't start a second one;
+		// a hit's TakeOneTime may have restarted it meanwhile, so it is stopped first.
+		if(speedingUp){
+			StopCoroutine("LevelTime");
 			StartCoroutine("LevelTime");
+		}
 		
 		speedingUp = false;
 		

@@ -67,6 +67,22 @@ public class HitTests
 	}
 
 	[Fact]
+	public void AHitFromBehindDuringALaneChangeBringsTheRunnerAndTheCameraBack()
+	{
+		Device.StartRun();
+		Run.QuietTrack();
+		Graphs.Swipe("swipe_right");
+		EngineHost.Run(0.1f);
+		Meet("Box");
+		Assert.Equal(2, Run.Player.life);
+
+		EngineHost.Run(1.5f);
+		Assert.Equal("MIDDLE", Run.Player.basicFsm.ActiveStateName);
+		Assert.Equal(0f, Run.Player.transform.localPosition.x);
+		Assert.InRange(Camera.main.transform.parent.localPosition.x, -0.1f, 0.1f);
+	}
+
+	[Fact]
 	public void DyingEndsTheRunStopsThePowerUpsAndBringsTheSaveMeHud()
 	{
 		Device.StartRun();

@@ -69,6 +69,22 @@ public class RunTests
 	}
 
 	[Fact]
+	public void APepperRightAfterAHitLeavesOneLevelClock()
+	{
+		Device.StartRun();
+		Run.QuietTrack();
+		Run.Control.TakeOneSpeedControl();
+		EngineHost.Run(0.3f);
+		Run.Control.StartSpeedup();
+		EngineHost.Run(6f);
+		Assert.False(Run.Control.speedingUp);
+
+		float time = Run.Control.timeGame;
+		EngineHost.Run(4f);
+		Assert.Equal(time + 4, Run.Control.timeGame);
+	}
+
+	[Fact]
 	public void TheSideHudsMoveOutOnAScreenWiderThanNineBySixteen()
 	{
 		Screen.width = 960;
@@ -182,12 +198,6 @@ public class RunTests
 		Graphs.Swipe("swipe_right");
 		EngineHost.Run(0.5f);
 		Assert.Equal("MIDDLE", Run.Player.basicFsm.ActiveStateName);
-		Assert.Equal(0f, Run.Player.transform.localPosition.x);
-
-		Graphs.Swipe("swipe_right");
-		EngineHost.Run(0.1f);
-		Run.Player.basicFsm.Fsm.Event("cancel");
-		EngineHost.Run(0.5f);
 		Assert.Equal(0f, Run.Player.transform.localPosition.x);
 	}
 
