@@ -54,7 +54,11 @@ public class Graphs : MonoBehaviour
 			p.y = System.Math.Max(0f, p.y - jumpSpeed * Time.deltaTime);
 		}
 		crawling = jump == "CRAWLING" ? crawling + Time.deltaTime : 0;
-		if (crawling > crawlTime) player.jumpFsm.Fsm.Event("stand");
+		if (crawling > crawlTime)
+		{
+			player.jumpFsm.Fsm.Event("stand");
+			crawling = 0;
+		}
 		t.localPosition = p;
 
 		boosting = camera.ActiveStateName == "boost" ? boosting + Time.deltaTime : 0;

@@ -333,6 +333,7 @@ public static class Scenes
 		button.buttonUp = Blank();
 		button.buttonDown = Blank();
 		button.buttonDisabled = Blank();
+		Add<GoBackOnEscape>("Escape");
 	}
 
 	// ------------------------------------------------------------------ Facebook
@@ -902,7 +903,8 @@ public static class Scenes
 		RandomObjects decor = Make("Decor", go, 12, 0, 15).AddComponent<RandomObjects>();
 		decor.objects = new GameObject[] { Make("Tree", decor.gameObject), Make("Rock", decor.gameObject), Make("Bush", decor.gameObject) };
 
-		GameObject zone = Make("CameraZone", go, 0, 4, 10);
+		// Near the block's start, so the zone never reaches the camera in the frame the obstacle reaches the runner.
+		GameObject zone = Make("CameraZone", go, 0, 4, 2);
 		zone.tag = "cameraCollider";
 		Box(zone, 30, 10, 1, true);
 		return block;

@@ -15,6 +15,8 @@ public class GoBackOnEscape : MonoBehaviour {
 	void Update () {
 		// quitApp chooses between quitting and loading levelToLoad.
 		if(Input.GetKeyDown(KeyCode.Escape) && !quitApp){
+				// As the scene buttons do, so a sped-up screen does not carry its clock into the next one.
+				Time.timeScale = 1f;
 				Application.LoadLevel(levelToLoad);
 		} else if(Input.GetKeyDown(KeyCode.Escape) && quitApp){
 				Application.Quit();

@@ -227,6 +227,12 @@ public class MenuTests
 		EngineHost.Run(0.1f);
 		Host.Back();
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Application.LoadLevel("GiftScene");
+		EngineHost.Run(0.1f);
+		Host.Tap("SpeedUp");
+		Host.Back();
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
 
 		GameObject lone = Scenes.Button("Lone");
 		ButtonSendMessage button = lone.AddComponent<ButtonSendMessage>();
