@@ -130,6 +130,8 @@ public class ConnectFacebookBehaviour : MonoBehaviour {
 		// a session check is pending, or for good when there is no internet.
 		if (loading) return;
 		btnActive = true;
+		// The label comes back as it is when no message answers within the feedback window.
+		nextMessage = message.text;
 		buttonBg.renderer.material.mainTexture = buttonDown;
 
 			// Each scene check is independent; a scene name not listed gets the pressed feedback

@@ -9,7 +9,7 @@ public class FacebookController : MonoBehaviour
 	private GameObject _connectButton;
 	public Texture2D faceNotFound;
 	
-	private string fullURL = "http://scores.example/post/index.php";
+	private string fullURL = "https://scores.example/post/index.php";
 	
 	private static string APP_ID = "YOUR_FACEBOOK_APP_ID";
 	private static string PAGE_ID = "YOUR_FACEBOOK_PAGE_ID";
@@ -230,6 +230,7 @@ public class FacebookController : MonoBehaviour
 		bool loggedIn = FacebookBindingZalvedor.isSessionValid();
 		if(!loggedIn)
 		{
+			tempScore = score;
 			nextAction = NEXT_ACTION_POST_SCORE;
 			Login ();
 			return;
@@ -259,7 +260,10 @@ public class FacebookController : MonoBehaviour
 	void OnPostGraphComplete( string error, object result )
 	{
 		res+="OnPostGraphComplete\n";
-	
+		// A post that failed leaves the best score unknown, so the same score can be saved again.
+		if(error != null){
+			_bestScore = -1;
+		}
 	}
 
 
@@ -274,11 +278,15 @@ public class FacebookController : MonoBehaviour
 	
 	void OnGetScoreComplete( string error, object result )
 	{
-		Hashtable graphResult = result as Hashtable;
-		ArrayList data = graphResult["data"] as ArrayList;
-		Hashtable firstScore = data[0] as Hashtable;
-		Hashtable user = firstScore["user"] as Hashtable;
-		double score = (double)firstScore["score"];
+		// An error or no score yet leaves the best score as it is; either shape of result is read.
+		IDictionary graphResult = result as IDictionary;
+		IList data = graphResult != null ? graphResult["data"] as IList : null;
+		if(error != null || data == null || data.Count == 0){
+			return;
+		}
+		IDictionary firstScore = data[0] as IDictionary;
+		IDictionary user = firstScore["user"] as IDictionary;
+		double score = System.Convert.ToDouble(firstScore["score"]);
 		
 		string scoreUserId = user["id"] as string;
 		string scoreName = user["name"] as string;
@@ -499,9 +507,10 @@ public class FacebookController : MonoBehaviour
 				FacebookAndroid.reauthorizeWithPublishPermissions(permissions,FacebookSessionDefaultAudience.Everyone);
 
 				newState = FaceBookStates.ST_02_INIT_ENDGAME;
+			}else{
+				Facebook.instance.postScore(matchpoints,PostScoreResponse);
+				newState = FaceBookStates.ST_10_1_POSTING_SCORE;
 			}
-			Facebook.instance.postScore(matchpoints,PostScoreResponse);
-			newState = FaceBookStates.ST_10_1_POSTING_SCORE;
 			break;
 		case FaceBookStates.ST_05_SETTING_BEHAVIOR_READ:
 			FacebookAndroid.loginWithReadPermissions(new string[] { "email", "user_birthday","user_hometown","user_likes","user_games_activity","friends_games_activity" });						
@@ -721,6 +730,11 @@ public class FacebookController : MonoBehaviour
 	void ScoresCallback(string error, object response)
 	{
 		Debug.Log("ScoresCallback");	
+		if(!string.IsNullOrEmpty(error))
+		{
+			newState = FaceBookStates.ERR_03_GENERAL_ERROR;
+			return;
+		}
 		scores = new Dictionary<string, object>();
 		var dict = (Dictionary<string, object>)response;
 		Debug.Log("Response " + dict["data"].ToString());
@@ -751,13 +765,13 @@ public class FacebookController : MonoBehaviour
 		if(string.IsNullOrEmpty(www.error))
 		{
 			if(www.texture.height !=8){
-				friendImages.Add(uid,www.texture);
+				friendImages[uid] = www.texture;
 			}else{
-				friendImages.Add(uid,faceNotFound);
+				friendImages[uid] = faceNotFound;
 			}
 			
 		}else{
-			friendImages.Add(uid,faceNotFound);
+			friendImages[uid] = faceNotFound;
 		}
 		
 		www.Dispose();
@@ -859,7 +873,7 @@ public class FacebookController : MonoBehaviour
 	private void EventLoginOk()
 	{
 		res+="EventLoginOk\n";
-		if(Application.loadedLevel.Equals("Settings_Uga")){
+		if(Application.loadedLevelName.Equals("Settings_Uga")){
 			_connectButton.SendMessage("MSGFaceIn");
 		}
 		newState = FaceBookStates.ST_07_CONNECTED;

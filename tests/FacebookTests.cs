@@ -52,7 +52,7 @@ public class FacebookTests
 	}
 
 	[Fact]
-	public void TheSettingsButtonLogsOut()
+	public void TheSettingsButtonLogsOutAndKeepsItsLabelWhenALoginFails()
 	{
 		Device.NewDevice();
 		LogIn();
@@ -62,6 +62,12 @@ public class FacebookTests
 		Host.Tap("ConnectFacebook");
 		EngineHost.Run(2.2f);
 		Assert.False(Fb.loggedIn);
+		Assert.Equal("Conectar no Facebook", Host.Get<TextMesh>("Message").text);
+
+		Load("Settings_Uga");
+		FacebookAndroid.loginFails = true;
+		Host.Tap("ConnectFacebook");
+		EngineHost.Run(2.2f);
 		Assert.Equal("Conectar no Facebook", Host.Get<TextMesh>("Message").text);
 	}
 
@@ -88,6 +94,48 @@ public class FacebookTests
 		Assert.Equal(-8f * 2, rows[2].transform.localPosition.y);
 		Assert.False(Host.Find("WaitingFacebook").activeSelf);
 		Assert.Equal("Convide seus amigos", Host.Get<TextMesh>("Message").text);
+	}
+
+	[Fact]
+	public void AFirstLoginOnTheEndScreenPostsTheRecordOnceAllowedToPublish()
+	{
+		Device.NewDevice();
+		Friends(0);
+		PlayerPrefs.SetInt("matchPoints", 300);
+		Load("End_Game_Uga");
+		Host.Tap("ConnectFacebook");
+		EngineHost.Run(1f);
+
+		Assert.Equal(300, Facebook.instance.scores["1"]);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void AScoreSavedWhileLoggedOutIsTheOnePostedOnceAllowed()
+	{
+		Device.NewDevice();
+		Friends(0);
+		Fb.SaveScore(500);
+		EngineHost.Run(0.2f);
+		Fb.RequestPermissions();
+		EngineHost.Run(0.2f);
+
+		Assert.Equal(500, Facebook.instance.scores["1"]);
+	}
+
+	[Fact]
+	public void AFailedScoresRequestEndsInTheErrorState()
+	{
+		Device.NewDevice();
+		Friends(100);
+		Load("leaderboard");
+		Host.Tap("ConnectFacebook");
+		for (int i = 0; i < 30 && Fb.state != FaceBookStates.ST_09_GET_ME_OK; i++) EngineHost.Frame(1f / 30f);
+		FacebookAndroid.logout();
+		EngineHost.Run(0.5f);
+
+		Assert.Equal(FaceBookStates.ERR_03_GENERAL_ERROR, Fb.state);
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	[Fact]

@@ -192,9 +192,10 @@ namespace Prime31
 		public void postScore(int score, Action<bool> completionHandler)
 		{
 			Debug.Log("[facebook] post score " + score);
+			// The request carries the session's permissions as they are when it is made.
+			bool ok = FacebookAndroid.isSessionValid() && FacebookAndroid.getSessionPermissions().Contains("publish_actions");
 			EngineHost.Later(delegate
 			{
-				bool ok = FacebookAndroid.isSessionValid() && FacebookAndroid.getSessionPermissions().Contains("publish_actions");
 				if (ok) scores[meId] = score;
 				completionHandler(ok);
 			});
