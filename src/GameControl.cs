@@ -838,6 +838,14 @@ public class GameControl : MonoBehaviour {
 		
 		boostLogo.SetActive(false);
 		
+		// A pepper still running ends here, so its end can't take the boost back and the speed
+		// kept below is the one from before it. Its end restarts the ramp, which stays stopped.
+		if(speedingUp){
+			StopCoroutine("Speedup");
+			StopSpeedUp();
+			StopCoroutine("LevelTime");
+		}
+		
 		normalSpeed = actualSpeed;
 					
 		actualSpeed += boostPower;

@@ -548,7 +548,7 @@ public class PlayerBehaviour : MonoBehaviour
 		jumpFsm.Fsm.Start();
 		fx.Stop();
 		playerAnimator.SetBool("die", false);
-		playerAnimator.SetLayerWeight(3, 1f);
+		playerAnimator.SetLayerWeight(3, 0f);
 		enemyAnimator.SetBool("death", false);
 		enemyAnimator.SetLayerWeight(2,0);
 		

@@ -191,6 +191,24 @@ public class PowerUpTests
 	}
 
 	[Fact]
+	public void APepperStillRunningWhenTheBoostBeginsEndsThereAndTheBoostGivesBackTheSpeedFromBeforeIt()
+	{
+		Device.NewDevice();
+		ApplicationController.instance.SetRaioPowerUp(2);
+		Program.Play();
+		Run.QuietTrack();
+		EngineHost.Run(3.5f);
+		float speed = Run.Control.actualSpeed;
+		Run.Control.StartSpeedup();
+
+		EngineHost.Run(1.5f);
+		Assert.False(Run.Control.speedingUp);
+		Assert.Equal(speed + 20, Run.Control.actualSpeed, 3);
+		EngineHost.Run(5.2f);
+		Assert.Equal(speed, Run.Control.actualSpeed, 3);
+	}
+
+	[Fact]
 	public void TheBoostsStretchIsClearAndADeathDuringItStillEndsIt()
 	{
 		Device.NewDevice();

@@ -27,6 +27,7 @@ public class SaveMeTests
 		Assert.False(Host.Find("SaveMeHud").activeSelf);
 		Assert.False(Run.Control.gameEnded);
 		Assert.Equal(new Vector3(0, 1, 8), Run.Player.transform.localPosition);
+		Assert.Equal(0f, Run.Animator.GetLayerWeight(3));
 		Assert.Equal(2, ApplicationController.instance.GetSpecialCoinCount());
 		Assert.True(Run.Player.invencible);
 		int points = Run.Control.points;
