@@ -42,8 +42,8 @@ public class StoreManager : MonoBehaviour
 	private Dictionary<string,GoogleSkuInfo> productsOkToBuy;
 
 	/// <summary>
-	/// Finds a scene instance first and only creates an empty object as a last resort. Only an
-	/// instance found in the scene gets productsOkToBuy created and survives scene loads.
+	/// Finds a scene instance first and only creates an empty object as a last resort. Both get
+	/// productsOkToBuy created; only an instance found in the scene survives scene loads.
 	/// </summary>
 	public static StoreManager instance
 	{
@@ -58,6 +58,7 @@ public class StoreManager : MonoBehaviour
 					GameObject singletonPersistentClass = new GameObject();
 					singletonPersistentClass.name = "AUTO StoreManager";
 					_instance = singletonPersistentClass.AddComponent<StoreManager>();
+					_instance.productsOkToBuy = new Dictionary<string, GoogleSkuInfo>();
 
 					if(_instance == null)
 					{
@@ -170,7 +171,7 @@ public class StoreManager : MonoBehaviour
 		if (StoreKitBindingZalvedor.canMakePayments ()) {
 
 			string[] products = GetAllProducts();
-			Debug.Log ("# produtos: " + products);
+			Debug.Log ("# produtos: " + products.Length);
 
 			StoreKitBindingZalvedor.requestProductData (products);
 

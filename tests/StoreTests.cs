@@ -91,6 +91,17 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void WithNoStoreManagerInTheSceneOneIsMadeThatKeepsTheProducts()
+	{
+		Device.NewDevice();
+		GoogleSkuInfo sku = new GoogleSkuInfo();
+		StoreManager.addProductOkToBuy("com.studio.runner.stars1", sku);
+
+		Assert.True(StoreManager.isProductOk("com.studio.runner.stars1"));
+		Assert.Equal(sku, StoreManager.getProductOk("com.studio.runner.stars1"));
+	}
+
+	[Fact]
 	public void UpgradesAreBoughtForStarsUpToTheirCap()
 	{
 		OpenStore();
