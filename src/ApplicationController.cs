@@ -223,7 +223,7 @@ public class ApplicationController : MonoBehaviour {
 
 	public void IncGiftCount()
 	{
-		// A gift counts only when some nest is empty. Otherwise the pickup is dropped.
+		// A gift counts only when some unlocked nest is empty. Otherwise the pickup is dropped.
 		if(CanSetNewEgg()){
 			PlayerPrefs.SetInt("gift",GetGiftCount()+1);
 			SetNewEgg();
@@ -506,10 +506,10 @@ public class ApplicationController : MonoBehaviour {
 	{
 		int aux = 0;
 		
-		// Locked nests count here too, as long as they are empty.
+		// Only a nest that is empty and unlocked can take the egg, as in GetFreeNestId.
 		for(int i =0; i < instance.totalNests; i++)
 		{
-			if(PlayerPrefs.GetString("NestEgg"+i) == string.Empty)
+			if(PlayerPrefs.GetString("NestEgg"+i) == string.Empty && !IsLockedNest(i))
 			{
 				Debug.Log(PlayerPrefs.GetString("NestEgg"+i));
 				aux++;

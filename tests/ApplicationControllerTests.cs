@@ -48,7 +48,9 @@ public class ApplicationControllerTests
 		app.maxTimeToOpenEgg = 20;
 
 		app.IncGiftCount();
+		app.IncGiftCount();
 		Assert.Equal(1, app.GetGiftCount());
+		Assert.False(PlayerPrefs.HasKey("NestEgg-1"));
 		Assert.False(ApplicationController.AvailableNests());
 		Assert.Equal(-1, ApplicationController.GetFreeNestId());
 
