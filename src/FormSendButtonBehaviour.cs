@@ -12,7 +12,8 @@ public class FormSendButtonBehaviour : MonoBehaviour {
 	public string messageToSend;
 	public bool isRequireReceiver = false;
 	
-	private bool isEnabled = false;
+	// Enabled from the start, as its up texture shows; MSGDisableButton turns it off.
+	private bool isEnabled = true;
 	
 	public bool isMessageUp = true;
 	
@@ -58,6 +59,10 @@ public class FormSendButtonBehaviour : MonoBehaviour {
 	}
 	
 	void ButtonAction() {
+		
+		// The released button shows its up or disabled texture again; a disabled one sends nothing.
+		buttonMesh.material.mainTexture = isEnabled ? buttonUp : buttonDisabled;
+		if (!isEnabled) return;
 		
 		// Goes up the hierarchy without requiring a receiver, so a missing form handler is
 		// ignored.

@@ -37,6 +37,7 @@ public class FreeCoinsController : MonoBehaviour {
 				totalStars += valueLikeFacebook;
 				PlayerPrefs.SetInt("totalStars",totalStars);
 				PlayerPrefs.SetInt("LikeFacebook",1);
+				PlayerPrefs.Save();
 				callLikeFacebook = false;
 				
 				LogEvents.logFreeMoneyLike();
@@ -61,6 +62,7 @@ public class FreeCoinsController : MonoBehaviour {
 				// Stored with the local culture format and parsed back with DateTime.Parse in
 				// HasPostInFacebook.
 				PlayerPrefs.SetString("PostFacebook",dataAtual.ToString());
+				PlayerPrefs.Save();
 				
 				callPostFacebook = false;				
 				
@@ -117,6 +119,7 @@ public class FreeCoinsController : MonoBehaviour {
 				totalStars += valueFollowTwitter;
 				PlayerPrefs.SetInt("totalStars",totalStars);
 				PlayerPrefs.SetInt("FollowTwitter",1);
+				PlayerPrefs.Save();
 				LogEvents.logFreeMoneyFollow();
 				Application.OpenURL(urlToFollow);
 			} else if (Application.internetReachability == NetworkReachability.NotReachable) {

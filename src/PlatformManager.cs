@@ -102,7 +102,7 @@ public class PlatformManager : MonoBehaviour
 	{
 		float screenDensity = 1;
 	
-		if(instance.selectedPlatformToBuild == PlatformTarget.ANDROID && instance.selectedPlatformToBuild == PlatformTarget.IOS)
+		if(instance.selectedPlatformToBuild == PlatformTarget.ANDROID || instance.selectedPlatformToBuild == PlatformTarget.IOS)
 		{
 			if(Screen.width == 960 || Screen.height == 960 || Screen.width == 2048 || Screen.height == 2048)
 			{

@@ -123,6 +123,10 @@ public class ServicesTests
 		Assert.False(Host.Get<FormRadioBehaviour>("q2_a").selected);
 		Assert.True(Host.Get<FormRadioBehaviour>("q1_a").selected);
 
+		Host.Find("SendForm").SendMessage("MSGDisableButton");
+		Host.Tap("SendForm");
+		Assert.False(ApplicationController.instance.SignedForm());
+		Host.Find("SendForm").SendMessage("MSGEnableButton");
 		Host.Tap("SendForm");
 		Assert.True(ApplicationController.instance.SignedForm());
 		Assert.Equal("q1=q1_a&q2=q2_c&q3=q3_a", PlayerPrefs.GetString("form_enc_sql_to_send"));
