@@ -3,7 +3,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 16 and 17: Facebook login and logout, the record, the friends' leaderboard.</summary>
+/// <summary>Facebook login and logout, the record, the friends' leaderboard.</summary>
 public class FacebookTests
 {
 	private static FacebookController Fb { get { return Host.Get<FacebookController>("FacebookController"); } }

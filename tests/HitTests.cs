@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 5: what the player runs into.</summary>
+/// <summary>What the player runs into.</summary>
 public class HitTests
 {
 	private static void Meet(string tag)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10 to 13: settings, characters and missions, eggs, navigation.</summary>
+/// <summary>Settings, characters and missions, eggs, navigation.</summary>
 public class MenuTests
 {
 	private static bool Checked(string toggle)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 6 and 7: the power-ups, the jackpot and the thunder boost.</summary>
+/// <summary>The power-ups, the jackpot and the thunder boost.</summary>
 public class PowerUpTests
 {
 	private static T Pickup<T>() where T : CollectableBehaviour, new()

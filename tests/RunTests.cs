@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 4: the intro and the run's clock, the track, lanes and jumps, pickups.</summary>
+/// <summary>The intro and the run's clock, the track, lanes and jumps, pickups.</summary>
 public class RunTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 8: save me for totems, or the end of the run.</summary>
+/// <summary>Save me for totems, or the end of the run.</summary>
 public class SaveMeTests
 {
 	public static void Die()

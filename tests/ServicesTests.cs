@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 18 to 23: free stars, the offer wall, the questionnaire, feedback, review, ads, analytics.</summary>
+/// <summary>Free stars, the offer wall, the questionnaire, feedback, review, ads, analytics.</summary>
 public class ServicesTests
 {
 	private static int Stars { get { return PlayerPrefs.GetInt("totalStars"); } }

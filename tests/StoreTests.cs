@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 14 and 15: star packs through billing, upgrades for stars, the store's sections.</summary>
+/// <summary>Star packs through billing, upgrades for stars, the store's sections.</summary>
 public class StoreTests
 {
 	private static void OpenStore()
