@@ -100,7 +100,7 @@ public class CollectableCoinBehaviour : CollectableBehaviour {
 		// back.
 		player.starFx.Stop();
 		player.starFx.Play();
-		player.coinsHud.GetComponent<HudTextBehaviour>().SetText(player.GetComponent<PlayerBehaviour>().coinsCount);
+		player.coinsHud.GetComponent<HudTextBehaviour>().SetText(player.coinsCount);
 		collect = false;
 		
 		// The object is deactivated before its position is reset, so it is parked at its spawn

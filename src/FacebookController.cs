@@ -15,7 +15,7 @@ public class FacebookController : MonoBehaviour
 	private static string PAGE_ID = "YOUR_FACEBOOK_PAGE_ID";
 	
 	//FRIENDS
-	private System.Int32 me_lastFBscore = 0;
+	private int me_lastFBscore = 0;
 	
 	private string me_id = string.Empty;
 	private string me_name = string.Empty;
@@ -161,10 +161,7 @@ public class FacebookController : MonoBehaviour
 	{
 		get
 		{
-			bool result = false;
-			result = FacebookBindingZalvedor.isSessionValid();
-			
-			return result;
+			return FacebookBindingZalvedor.isSessionValid();
 		}
 	}
 
@@ -748,7 +745,7 @@ public class FacebookController : MonoBehaviour
 			
 			if(!friendImages.ContainsKey(id)){
 				res += "getimage "+id + "\n";
-				StartCoroutine( GetFriendTexture((string)id) );
+				StartCoroutine( GetFriendTexture(id) );
 			}
 		}
 		res += "scores size = "+scores.Count+"\n";
@@ -803,7 +800,7 @@ public class FacebookController : MonoBehaviour
 						me_lastFBscore = vint;
 					}
 					if(leaderBoard!=null){
-						leaderBoard.PutFriend(""+(num+1)+" - "+nick,texture,int.Parse(valor),isMe);
+						leaderBoard.PutFriend(""+(num+1)+" - "+nick,texture,vint,isMe);
 					}
 					
 					FacebookPlayer friend =  new FacebookPlayer(id,nick,vint,(Texture2D) texture);

@@ -692,10 +692,10 @@ public class GameControl : MonoBehaviour {
 	
 	IEnumerator KiteInvencible () {
 		kiteInvencible = true;
-		player.GetComponent<PlayerBehaviour>().invencible = true;
+		player.invencible = true;
 		yield return new WaitForSeconds(1);
 		kiteInvencible = false;
-		player.GetComponent<PlayerBehaviour>().invencible = false;
+		player.invencible = false;
 	}
 	
 	IEnumerator Kite () {

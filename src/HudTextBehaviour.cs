@@ -13,19 +13,17 @@ public class HudTextBehaviour : MonoBehaviour {
 	
 	public void SetText(int x)
 	{
-		string lifepoints = string.Format("{0}", x);
 		if(guiText != null)
 		{
-			guiText.text = lifepoints;
+			guiText.text = string.Format("{0}", x);
 		}
 	}
 	
 	public void SetText(string s)
 	{
-		string lifepoints = string.Format("{0}", s);
 		if(guiText != null)
 		{
-			guiText.text = lifepoints;
+			guiText.text = string.Format("{0}", s);
 		}
 	}
 }

@@ -87,7 +87,7 @@ public class ItemGetCoinBehaviour : MonoBehaviour {
 	void BuyItem() {
 		LogEvents.logRequestCash(StoreManager.GetProductId(ID_Item));
 		
-		if((int)PlatformManager.getPlatformTarget() == (int)PlatformTarget.GETJAR_ANDROI_GET_JAR){
+		if(PlatformManager.getPlatformTarget() == PlatformTarget.GETJAR_ANDROI_GET_JAR){
 			PlayerPrefs.SetInt("totalStars",PlayerPrefs.GetInt("totalStars") + StoreManager.GetValueCashProduct(ID_Item));
 		}else{
 			StoreKitBindingZalvedor.purchaseProduct(StoreManager.GetProductId(ID_Item),1);

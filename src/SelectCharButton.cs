@@ -25,7 +25,7 @@ public class SelectCharButton : MonoBehaviour {
 			lockChar.SetActive(false);
 		}
 
-		((SkinnedMeshRenderer)charGameObject.GetComponentInChildren<SkinnedMeshRenderer>()).material.SetVector("_QOffset",new Vector4(0f,0f,0f,0f));
+		charGameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.SetVector("_QOffset",new Vector4(0f,0f,0f,0f));
 		charGameObject.GetComponentInChildren<Animator>().SetLayerWeight(2, 1f);
 		if(GetComponent<TouchScript.Gestures.TapGesture>() != null)
 		{
