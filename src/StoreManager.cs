@@ -19,9 +19,9 @@ public class StoreManager : MonoBehaviour
 		/// ID_ITEM, id_pakage and valueItem are parallel arrays: index i of each describes the same
 		/// item, so they must stay the same length and order.
 		/// </summary>
-		public StoreItens[] ID_ITEM = new StoreItens[6];
-		public string[] id_pakage = new string[6];
-		public int[] valueItem = new int[6];
+		public StoreItens[] ID_ITEM = new StoreItens[(int)StoreItens.END];
+		public string[] id_pakage = new string[(int)StoreItens.END];
+		public int[] valueItem = new int[(int)StoreItens.END];
 
 	}
 	public ItemShop[] itemShopConfig;
