@@ -132,31 +132,31 @@ public class ApplicationController : MonoBehaviour {
 	public void SetMusic(bool music){
 		// Settings are stored as the strings "true" and "false". The getters match "true" exactly,
 		// so a missing key reads as off.
-		string a;
+		string valor;
 		if(music)
-			a = "true";
+			valor = "true";
 		else
-			a = "false";
+			valor = "false";
 		
-		PlayerPrefs.SetString("music",a);
+		PlayerPrefs.SetString("music",valor);
 	}
 	public void SetQuality(bool quality){
-		string a;
+		string valor;
 		if(quality)
-			a = "true";
+			valor = "true";
 		else 
-			a = "false";
+			valor = "false";
 		
-		PlayerPrefs.SetString("quality",a);
+		PlayerPrefs.SetString("quality",valor);
 	}
 	public void SetAudio(bool audio){
-		string a;
+		string valor;
 		if (audio)
-			a = "true";
+			valor = "true";
 		else 
-			a = "false";
+			valor = "false";
 		
-		PlayerPrefs.SetString("audio",a);
+		PlayerPrefs.SetString("audio",valor);
 	}
 	public void SetRecord(int record){
 		

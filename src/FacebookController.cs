@@ -781,7 +781,7 @@ public class FacebookController : MonoBehaviour
 		if(scores!=null)
 		{
 			tempRanking = new Dictionary<string, FacebookPlayer>();
-			int num = 0;
+			int rank = 0;
 			foreach(var obj in scores.Values)
 			{
 				var score = (Dictionary<string, object>)obj;
@@ -800,7 +800,7 @@ public class FacebookController : MonoBehaviour
 						me_lastFBscore = vint;
 					}
 					if(leaderBoard!=null){
-						leaderBoard.PutFriend(""+(num+1)+" - "+nick,texture,vint,isMe);
+						leaderBoard.PutFriend(""+(rank+1)+" - "+nick,texture,vint,isMe);
 					}
 					
 					FacebookPlayer friend =  new FacebookPlayer(id,nick,vint,(Texture2D) texture);
@@ -808,7 +808,7 @@ public class FacebookController : MonoBehaviour
 				}else{
 					res +="error getvalue \n";
 				}
-				num++;
+				rank++;
 			}
 			
 			if(fbGameplayBehaviour!=null)

@@ -21,7 +21,7 @@ public class FreeCoinsController : MonoBehaviour {
 	private bool callPostFacebook = false;
 	private float currentTimeToLike = 0;
 	
-	private bool callAairk = false;
+	private bool callAarki = false;
 
 	void Start () {
 		FacebookAndroid.init(true);
@@ -165,7 +165,7 @@ public class FreeCoinsController : MonoBehaviour {
 				AarkiBindingZalvedor.showOfferWall();
 				// This alert's "Ok" is what triggers the balance check in alertButtonClickedEvent.
 				EtceteraBindingZalvedor.showAlertWithTitleMessageAndButton("Notice", "Toque para continuar", "Ok", string.Empty );
-				callAairk = true;
+				callAarki = true;
 			} else {
 				EtceteraBindingZalvedor.showAlertWithTitleMessageAndButton("Notice", "Can not connect...", "Ok", string.Empty );
 			}
@@ -252,13 +252,13 @@ public class FreeCoinsController : MonoBehaviour {
 		
 		Debug.Log("alertButtonClickedEvent: " + positiveButton);
 		
-		// Matches the "Ok" label given when the offer wall was opened, and callAairk limits it to
+		// Matches the "Ok" label given when the offer wall was opened, and callAarki limits it to
 		// one check per opening.
-		if (positiveButton == "Ok" && callAairk) {
+		if (positiveButton == "Ok" && callAarki) {
 			
 			AarkiBindingZalvedor.checkBalance();
 			
-			callAairk = false;
+			callAarki = false;
 		}
 		
 	}

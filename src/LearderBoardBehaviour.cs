@@ -28,13 +28,13 @@ public class LearderBoardBehaviour : MonoBehaviour {
 	void Update () {
 	}
 	
-	public void PutFriend(string nome, Texture text, int record, bool itsMe)
+	public void PutFriend(string nome, Texture photo, int record, bool itsMe)
 	{
 		GameObject friend = Instantiate(friendPrefab) as GameObject;
 		
 		friend.transform.parent = gameObject.transform;
 		friend.GetComponent<UserRecordFrame>().SetName(nome);
-		friend.GetComponent<UserRecordFrame>().SetPhoto(text);
+		friend.GetComponent<UserRecordFrame>().SetPhoto(photo);
 		friend.GetComponent<UserRecordFrame>().SetRecord(record);
 		
 		if(itsMe)

@@ -89,8 +89,8 @@ public class LevelBlocksNew : MonoBehaviour {
 	}
 	
 	void SetBlockList(){
-		int c = 0;
-		int d = 0;
+		int hardIndex = 0;
+		int easyIndex = 0;
 		
 		easyBlocks = new Block[easyBlocksCount];
 		hardBlocks = new Block[hardBlocksCount];
@@ -99,16 +99,16 @@ public class LevelBlocksNew : MonoBehaviour {
 			if(child.GetComponent<Block>()!=null){
 				if(child.GetComponent<Block>().dificulty != Block.Dificulty.initial && child.GetComponent<Block>().dificulty != Block.Dificulty.boost){
 					if(child.GetComponent<Block>().dificulty == Block.Dificulty.easy){
-						easyBlocks[d] = child.GetComponent<Block>();
-						easyBlocks[d].gameObject.SetActive(false);
-						easyBlocks[d].gameObject.isStatic = true;
-						d++;
+						easyBlocks[easyIndex] = child.GetComponent<Block>();
+						easyBlocks[easyIndex].gameObject.SetActive(false);
+						easyBlocks[easyIndex].gameObject.isStatic = true;
+						easyIndex++;
 					}
 					else if(child.GetComponent<Block>().dificulty == Block.Dificulty.hard){
-						hardBlocks[c] = child.GetComponent<Block>();
-						hardBlocks[c].gameObject.SetActive(false);
-						hardBlocks[c].gameObject.isStatic = true;
-						c++;
+						hardBlocks[hardIndex] = child.GetComponent<Block>();
+						hardBlocks[hardIndex].gameObject.SetActive(false);
+						hardBlocks[hardIndex].gameObject.isStatic = true;
+						hardIndex++;
 					}
 				}
 			}
@@ -142,17 +142,17 @@ public class LevelBlocksNew : MonoBehaviour {
 	
 	void ChooseBlocks(){
 		int i;
-		bool t = true;
+		bool choosing = true;
 		
 		if(LastTrackBlock.GetHookPosition() < maxActiveBlocks*10){
 
-			while(t){
+			while(choosing){
 				
 				if(UnityEngine.Random.value>hardProbability || hardBlocksCount == 0)
 				{
 						i = UnityEngine.Random.Range(0,easyBlocks.Length);
 						if(!checkActiveBlock(easyBlocks[i])){
-							t = false;
+							choosing = false;
 							SetBlock(easyBlocks[i]);
 						}
 				}
@@ -160,7 +160,7 @@ public class LevelBlocksNew : MonoBehaviour {
 				{
 						i = UnityEngine.Random.Range(0,hardBlocks.Length);
 						if(!checkActiveBlock(hardBlocks[i])){
-							t = false;
+							choosing = false;
 							SetBlock(hardBlocks[i]);
 						}
 				}

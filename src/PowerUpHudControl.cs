@@ -46,13 +46,13 @@ public class PowerUpHudControl : MonoBehaviour {
 	
 	private void ShowHud()
 	{
-		int tt = 0;
+		int index = 0;
 		foreach(PowerUpHud g in activePowerUps)
 		{
 			// Each bar sits 4 units above the previous one: 0, 4, 8 and so on.
-			pos.Set(0, tt*4, 0);
+			pos.Set(0, index*4, 0);
 			g.gameObject.transform.localPosition = pos;
-			tt++;
+			index++;
 		}
 	}
 	
